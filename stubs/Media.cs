@@ -136,13 +136,15 @@ namespace UnityEngine
 			return phase && screen.Contains(new Vector2(t.position.x, Screen.height - t.position.y));
 		}
 
+		static string Name(GUIStyle style) { return style == null ? "none" : style.name; }
+		static string Name(Texture image) { return image ? image.name : "none"; }
 		static string Quote(string text) { return string.IsNullOrEmpty(text) ? "" : " \"" + text + "\""; }
 
-		public static bool Button(Rect position, string text, GUIStyle style) { return Pointer(Record("Button", position, style.name + Quote(text)), false); }
-		public static bool RepeatButton(Rect position, string text, GUIStyle style) { return Pointer(Record("Button", position, style.name + Quote(text)), true); }
+		public static bool Button(Rect position, string text, GUIStyle style) { return Pointer(Record("Button", position, Name(style) + Quote(text)), false); }
+		public static bool RepeatButton(Rect position, string text, GUIStyle style) { return Pointer(Record("Button", position, Name(style) + Quote(text)), true); }
 		public static void Label(Rect position, string text, GUIStyle style) { Record("Label", position, "\"" + text + "\""); }
-		public static void Box(Rect position, Texture image, GUIStyle style) { Record("Texture", position, image.name); }
-		public static void DrawTexture(Rect position, Texture image) { Record("Texture", position, image.name); }
+		public static void Box(Rect position, Texture image, GUIStyle style) { Record("Texture", position, Name(image)); }
+		public static void DrawTexture(Rect position, Texture image) { Record("Texture", position, Name(image)); }
 
 		public static void BeginGroup(Rect position)
 		{
