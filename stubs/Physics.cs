@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's physics (Rigidbody, Collider, BoxCollider, WheelCollider,
 // Collision, RaycastHit, Physics), written for this project's scripts and kept plain: bodies move
 // by their velocity (no gravity, no collision response), boxes are world-aligned, and wheels push
-// their body along their own forward.
+// their body along their own forward, without sliding sideways.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -58,9 +58,10 @@ namespace UnityEngine
 			float along = Vector3.Dot(rb.velocity, ahead);
 			float push = motorTorque / radius / rb.mass * dt;
 			float brake = Math.Min(Math.Abs(along + push), Math.Abs(brakeTorque) / radius / rb.mass * dt);
-			float change = push - Math.Sign(along + push) * brake;
-			rb.velocity += ahead * change;
-			rpm = (along + change) / (2 * (float)Math.PI * radius) * 60;
+			along += push - Math.Sign(along + push) * brake;
+			// The wheel rolls and does not slide: the body keeps to the wheel's heading.
+			rb.velocity = ahead * along + new Vector3(0, rb.velocity.y, 0);
+			rpm = along / (2 * (float)Math.PI * radius) * 60;
 		}
 	}
 
