@@ -52,7 +52,6 @@ public static partial class Scenes
 		return collider;
 	}
 
-	public static void BikeSelect() { }
 	public static void GamePlay() { }
 	public static void GamePlayVR() { }
 }

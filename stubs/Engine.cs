@@ -239,7 +239,8 @@ namespace UnityEngine
 
 		static void Each(string message)
 		{
-			foreach (MonoBehaviour mb in Scripts())
+			// What is activated during a phase gets its message from the next frame on.
+			foreach (MonoBehaviour mb in Scripts().Where(Live).ToList())
 			{
 				if (!Live(mb)) continue;
 				if (!mb.started) { mb.started = true; Call(mb, "Start", null, false); }
