@@ -52,6 +52,5 @@ public static partial class Scenes
 		return collider;
 	}
 
-	public static void GamePlay() { }
 	public static void GamePlayVR() { }
 }

@@ -46,7 +46,7 @@ namespace UnityEngine
 			scene.Clear(); scenes.Clear(); routines.Clear(); timers.Clear(); doomed.Clear(); Errors.Clear();
 			pendingLevel = null; loadedLevel = -1; loadedLevelName = ""; quitRequested = false;
 			time = 0; frameCount = 0; Time.timeScale = 1; Physics.contacts.Clear();
-			Input.Clear(); GUI.Clear();
+			Input.Clear(); GUI.Clear(); Random.InitState(7);
 		}
 
 		/// <summary>Host-side: adds a scene to the build list; its index is its place in the list.</summary>

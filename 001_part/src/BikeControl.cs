@@ -239,6 +239,9 @@ public class BikeControl : MonoBehaviour
             cheer.Play();
             StartCoroutine_Auto(BikeEngine());
         }
+        // The help overlay blinks until the first 100 award cancels it.
+        if (PlayerPrefs.GetInt("Help", 0) == 0)
+            InvokeRepeating("showhelp", 1, 1);
     }
 
     /// <summary>
