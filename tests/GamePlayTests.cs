@@ -60,4 +60,112 @@ public class GamePlayTests
 		Assert.InRange(bike.transform.position.x, 11, 12);
 		Assert.Empty(Engine.Errors);
 	}
+
+	[Fact]
+	public void BoostSpeedsUpDrainsAndRefillsFromPickUps()
+	{
+		BikeControl bike = Ride();
+		ParkTraffic();
+		Host.Wait(8);
+		Host.Hold(180, 720);
+		Host.Wait(1);
+		Assert.True(bike.nos_[0].active && bike.nos_[1].active);
+		Assert.InRange(bike.boost_amoutn, 89, 91);
+		Host.Wait(3.5f);
+		Assert.InRange(Kmh(bike.gameObject), 210, 225);
+		Host.Release();
+		Host.Wait(5);
+		Assert.InRange(Kmh(bike.gameObject), 135, 145);
+		Assert.False(bike.nos_[0].active);
+		float left = bike.boost_amoutn;
+		Deploy("Boost", bike.transform.position.x, bike.transform.position.z + 20);
+		Host.Wait(1);
+		Assert.Equal(left + 35, bike.boost_amoutn, 1);
+	}
+
+	[Fact]
+	public void StuntsPlayInTurnAndPayOnce()
+	{
+		BikeControl bike = Ride();
+		ParkTraffic();
+		Host.Wait(2);
+		Host.Hold(80, 576);
+		var stunts = new List<int>();
+		for (int i = 0; i < 160; i++)
+		{
+			string before = bike.anim.state;
+			Host.Frame();
+			if (bike.anim.state == "Action" && before != "Action") stunts.Add(bike.anim.GetInteger("special"));
+		}
+		Host.Release();
+		Host.Wait(2);
+		Assert.Equal(new[] { 1, 2, 3, 4, 1 }, stunts);
+		Assert.Equal(50, PlayerPrefs.GetInt("Cash"));
+	}
+
+	[Fact]
+	public void HelpBlinksUntilTheFirstHundredAward()
+	{
+		BikeControl bike = Ride(("Help", 0));
+		ParkTraffic();
+		var seen = new HashSet<bool>();
+		for (int i = 0; i < 90; i++)
+		{
+			Host.Frame();
+			seen.Add(Screen().Contains("Texture help_ "));
+		}
+		Assert.Equal(2, seen.Count);
+		bike.gameObject.SendMessage("CashHandle", 100);
+		Assert.Equal(1, PlayerPrefs.GetInt("Help"));
+		Host.Wait(0.5f);
+		Assert.True(GameObject.Find("cash+100"));
+		Assert.Contains("TextMesh cash_text \"+100\"", Screen());
+		Host.Wait(2.5f);
+		Assert.DoesNotContain("Texture help_", Screen());
+		Assert.DoesNotContain("+100", Screen());
+	}
+
+	[Fact]
+	public void RoadSegmentsAndMountainsKeepAhead()
+	{
+		BikeControl bike = Ride();
+		ParkTraffic();
+		Host.Wait(1);
+		bike.transform.position = new Vector3(0.75f, 96, 2400);
+		Host.Wait(0.5f);
+		Assert.Equal(3992 + 2 * 1996, GameObject.Find("road2").transform.position.z);
+		Assert.Equal(1996, GameObject.Find("road1").transform.position.z);
+		Assert.Equal(bike.transform.position.z + 800, GameObject.Find("Mountains").transform.position.z, 0);
+	}
+
+	[Fact]
+	public void PauseStopsTimeAndItsButtonsResumeRetryOrLeave()
+	{
+		BikeControl bike = Ride();
+		Host.Wait(3);
+		Host.Key(KeyCode.Escape);
+		Assert.Equal(0, Time.timeScale);
+		Assert.Equal(new[] { "ShowNativeAd", "InterstitialAD" }, AdsCalls().Skip(AdsCalls().Count - 2));
+		Assert.Contains("Texture pause_bg", Screen());
+		float z = bike.transform.position.z;
+		Host.Wait(1);
+		Assert.Equal(z, bike.transform.position.z);
+		Host.Key(KeyCode.Escape);
+		Assert.Equal(1, Time.timeScale);
+		Assert.Equal("HideNativeAd", AdsCalls().Last());
+		Host.Tap(1230, 140);
+		Assert.Equal(0, Time.timeScale);
+		Host.Tap(1120, 490);
+		Assert.Equal(1, Time.timeScale);
+		Assert.True(bike.transform.position.z > z);
+		Host.Tap(1230, 140);
+		Host.Tap(965, 490);
+		Assert.False(bike);
+		Assert.Equal("GamePlay", Application.loadedLevelName);
+		Host.Tap(1230, 140);
+		Host.Tap(810, 490);
+		Host.Wait(0.4f);
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.Empty(Engine.Errors);
+	}
 }
