@@ -24,7 +24,7 @@ public static partial class Scenes
 				if (special != 25) a.Play("Blend Tree");
 				break;
 			case "Action":
-				if (a.stateTime >= 1.2f) a.Play("Blend Tree");
+				if (a.stateTime >= 3) a.Play("Blend Tree");
 				break;
 			case "Kick1":
 			case "Kick2":

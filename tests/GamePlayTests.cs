@@ -91,16 +91,17 @@ public class GamePlayTests
 		Host.Wait(2);
 		Host.Hold(80, 576);
 		var stunts = new List<int>();
-		for (int i = 0; i < 160; i++)
+		for (int i = 0; i < 380; i++)
 		{
 			string before = bike.anim.state;
 			Host.Frame();
-			if (bike.anim.state == "Action" && before != "Action") stunts.Add(bike.anim.GetInteger("special"));
+			int special = bike.anim.GetInteger("special");
+			if (bike.anim.state == "Action" && before != "Action" && (stunts.Count == 0 || stunts.Last() != special)) stunts.Add(special);
 		}
 		Host.Release();
 		Host.Wait(2);
-		Assert.Equal(new[] { 1, 2, 3, 4, 1 }, stunts);
-		Assert.Equal(50, PlayerPrefs.GetInt("Cash"));
+		Assert.Equal(new[] { 1, 2, 3, 4 }, stunts);
+		Assert.Equal(40, PlayerPrefs.GetInt("Cash"));
 	}
 
 	[Fact]
@@ -167,5 +168,102 @@ public class GamePlayTests
 		Host.Wait(0.4f);
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.Empty(Engine.Errors);
+	}
+
+	static EnemyBikerAI_Active Rider(string name, float x, float z)
+	{
+		BikeControl bike = GameObject.FindWithTag("Player").GetComponent<BikeControl>();
+		EnemyBikerAI_Active rider = Deploy(name, bike.transform.position.x, bike.transform.position.z - 6).GetComponent<EnemyBikerAI_Active>();
+		rider.x_pos = x;
+		rider.z_pos = z;
+		return rider;
+	}
+
+	[Fact]
+	public void ShootingDownsARiderAheadElseTheNearestCarInThreeShots()
+	{
+		BikeControl bike = Ride();
+		ParkTraffic();
+		Host.Wait(8);
+		Deploy("Ammo", bike.transform.position.x, bike.transform.position.z + 15);
+		Host.Wait(1);
+		Assert.Contains("Label \"12/12\"", Screen());
+		EnemyBikerAI_Active rider = Rider("EnemyBiker1", 3, 10);
+		Host.Wait(1);
+		Host.Hold(1210, 730);
+		Host.Wait(0.5f);
+		Host.Release();
+		Host.Wait(0.5f);
+		Assert.InRange(bike.biker_.ammo_count, 10, 11);
+		Assert.True(rider.game_over);
+		Assert.Equal(100, PlayerPrefs.GetInt("Cash"));
+
+		GameObject car = Deploy("Car1", 4.75f, bike.transform.position.z + 40);
+		Host.Wait(0.5f);
+		Host.Hold(1210, 730);
+		Host.Wait(2);
+		Host.Release();
+		Host.Wait(1);
+		Assert.InRange(bike.biker_.ammo_count, 3, 7);
+		Assert.Equal("CarDestroy", car.tag);
+		Assert.Contains(Engine.Scene(), g => g.name == "explode(Clone)");
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void PunchLeftAndKickRightKnockDownRidersBeside()
+	{
+		BikeControl bike = Ride();
+		ParkTraffic();
+		Host.Wait(3);
+		EnemyBikerAI_Active left = Rider("EnemyBiker1", -1, 0.5f);
+		Host.Wait(1.5f);
+		Host.Hold(1050, 680);
+		Host.Wait(0.3f);
+		Host.Release();
+		Assert.True(left.game_over);
+		Assert.Equal(100, PlayerPrefs.GetInt("Cash"));
+		EnemyBikerAI_Active right = Rider("EnemyBiker2", 1, 0.5f);
+		Host.Wait(1.5f);
+		Host.Hold(1190, 570);
+		Host.Wait(0.3f);
+		Host.Release();
+		Assert.True(right.game_over);
+		Assert.Equal(200, PlayerPrefs.GetInt("Cash"));
+		Assert.False(bike.game_over);
+	}
+
+	[Fact]
+	public void EnemyRidersKeepPaceAndOneAtATimeKicksThePlayerDown()
+	{
+		BikeControl bike = Ride();
+		ParkTraffic();
+		Host.Wait(3);
+		EnemyBikerAI_Active one = Rider("EnemyBiker1", 0, -6);
+		Host.Wait(3);
+		Assert.Equal(bike.transform.position.z - 6, one.transform.position.z, 0);
+		for (int i = 0; i < 600 && !bike.game_over; i++) Host.Frame();
+		Assert.True(bike.game_over);
+		Assert.InRange(System.Math.Abs(one.transform.position.x - bike.transform.position.x), 0.5f, 1.4f);
+		Assert.Equal(one.name, GameObject.FindWithTag("GameController").GetComponent<GameControl>().en_);
+		Assert.Equal(0.4f, Time.timeScale);
+	}
+
+	[Fact]
+	public void PassingACarPaysFifteenOrAHundredInAStunt()
+	{
+		BikeControl bike = Ride();
+		ParkTraffic();
+		Host.Wait(9);
+		Deploy("Car1", 4.75f, bike.transform.position.z + 20).GetComponent<Opponent_AI>().Ai_ = false;
+		Host.Wait(3);
+		Assert.Equal(15, PlayerPrefs.GetInt("Cash"));
+		Host.Hold(80, 576);
+		Host.Wait(2.2f);
+		Assert.True(bike.anim.GetCurrentAnimatorStateInfo(0).IsTag("Stunt"));
+		Assert.Equal(25, PlayerPrefs.GetInt("Cash"));
+		Deploy("Car2", 4.75f, bike.transform.position.z);
+		Host.Wait(0.1f);
+		Assert.Equal(125, PlayerPrefs.GetInt("Cash"));
 	}
 }

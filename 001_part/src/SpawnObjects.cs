@@ -49,6 +49,8 @@ public class SpawnObjects : MonoBehaviour
             return;
         // Velocity in m/s times 3.6 gives km/h; for example, 50 m/s is 180.
         sp = player.GetComponent<Rigidbody>().velocity.magnitude * 3.6f;
+        // Enemy bikes are placed 6 units behind the player.
+        pos_player = new Vector3(player.transform.position.x, player.transform.position.y, player.transform.position.z - 6);
         if (!game_control.gameOver)
 		{			
 			if(enemy_timer > 0)
@@ -86,8 +88,6 @@ public class SpawnObjects : MonoBehaviour
 				StartCoroutine(spawn_bos_nos());
 			}
 
-            // Enemy bikes are placed 6 units behind the player.
-            pos_player = new Vector3(player.transform.position.x, player.transform.position.y, player.transform.position.z - 6);
 		}
 	}
 	public virtual void sapwn_obj()
