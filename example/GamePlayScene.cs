@@ -21,7 +21,7 @@ public static partial class Scenes
 		spawn.distance = 150;
 		spawn.spawn_pos = Lanes;
 		GameObject explode = Explosion();
-		spawn.cars = Enumerable.Range(1, 6).Select(i => TrafficCar("Car" + i, Parked, explode, true)).ToArray();
+		spawn.cars = Enumerable.Range(1, 15).Select(i => TrafficCar("Car" + i, Parked, explode, true)).ToArray();
 		spawn.enemyBikes = Enumerable.Range(1, 2).Select(i => EnemyRider("EnemyBiker" + i)).ToArray();
 		spawn.bost_nos = new[] { PickUp("Boost"), PickUp("Ammo") };
 	}

@@ -58,6 +58,7 @@ public class GamePlayTests
 		Assert.InRange(bike.biker_angle.transform.localEulerAngles.z, 1, 30);
 		Host.Wait(5);
 		Assert.InRange(bike.transform.position.x, 11, 12);
+		Assert.True(bike.game_over, "the right barrier stops the bike");
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -265,5 +266,81 @@ public class GamePlayTests
 		Deploy("Car2", 4.75f, bike.transform.position.z);
 		Host.Wait(0.1f);
 		Assert.Equal(125, PlayerPrefs.GetInt("Cash"));
+	}
+
+	[Fact]
+	public void TrafficIsDeployedAheadInLanesAndParkedOnceBehind()
+	{
+		BikeControl bike = Ride();
+		bike.transform.position = new Vector3(-6.5f, 96, 0);
+		List<o> cars = Enumerable.Range(1, 15).Select(i => GameObject.Find("Car" + i).GetComponent<o>()).ToList();
+		var perSpawn = new List<int>();
+		var deployed = new HashSet<o>();
+		for (int i = 0; i < 30 * 17; i++)
+		{
+			if (i == 30 * 9) Host.Hold(180, 720);
+			var before = cars.Where(c => c.readyToDeploy).ToList();
+			Host.Frame();
+			var now = before.Where(c => !c.readyToDeploy).ToList();
+			foreach (o car in now)
+			{
+				Assert.Contains(new[] { -3.25f, 0.75f, 4.75f }, x => System.Math.Abs(x - car.transform.position.x) < 0.6f);
+				Assert.InRange(car.transform.position.z - bike.transform.position.z, 140, 160);
+				deployed.Add(car);
+			}
+			if (now.Count > 0) perSpawn.Add(now.Count);
+			if (i == 30 * 2)
+			{
+				GameObject boost = GameObject.Find("Boost"), rider = GameObject.Find("EnemyBiker2");
+				Assert.False(boost.GetComponent<o>().readyToDeploy);
+				Assert.Equal(96.68f, boost.transform.position.y, 2);
+				Assert.Equal(bike.transform.position.z - 6, rider.transform.position.z, 0);
+			}
+		}
+		Assert.Equal(1, perSpawn.Take(5).Max());
+		Assert.Contains(3, perSpawn);
+		Assert.Contains(2, perSpawn.Skip(perSpawn.IndexOf(3)));
+		Assert.Contains(deployed, c => c.readyToDeploy && c.transform.position.x == 200);
+		Assert.Contains(deployed, c => !c.readyToDeploy && c.GetComponent<Rigidbody>().velocity.magnitude * 3.6f > 95);
+		Assert.False(bike.game_over);
+	}
+
+	[Fact]
+	public void CrashesEndTheRideWithAGameOverToRetryOrLeave()
+	{
+		BikeControl bike = Ride();
+		ParkTraffic();
+		Host.Wait(8);
+		Deploy("Car1", bike.transform.position.x, bike.transform.position.z + 30).GetComponent<Opponent_AI>().Ai_ = false;
+		for (int i = 0; i < 120 && !bike.game_over; i++) Host.Frame();
+		Assert.True(bike.game_over);
+		Assert.True(bike.rg_doll.active);
+		Assert.False(bike.cur_body_hide.active);
+		Assert.Equal(0.4f, Time.timeScale);
+		Assert.Same(bike.rg_doll_rigid.transform, bike.maincam.target);
+		Host.Wait(10);
+		GameControl control = bike.game_control;
+		Assert.False(control.gameOver);
+		Host.Wait(0.5f);
+		Assert.True(control.gameOver);
+		Assert.Equal(1, Time.timeScale);
+		string screen = Screen();
+		Assert.Contains("Texture gameover_bg", screen);
+		Assert.Contains("Label \"" + (bike.transform.position.z / 200).ToString("F0") + " km\"", screen);
+		Host.Tap(732, 520);
+		Assert.False(bike);
+		bike = GameObject.FindWithTag("Player").GetComponent<BikeControl>();
+		Assert.Equal(0, bike.transform.position.z, 0);
+
+		ParkTraffic();
+		GameObject hurdle = new GameObject("hurdle") { tag = "Hurdle" };
+		hurdle.transform.position = new Vector3(0.75f, 96, 20);
+		hurdle.AddComponent<BoxCollider>().size = new Vector3(4, 2, 1);
+		Host.Wait(3);
+		Assert.True(bike.game_control.gameOver);
+		Assert.Equal(1, Time.timeScale);
+		Host.Tap(548, 520);
+		Host.Wait(0.4f);
+		Assert.Equal(1, Application.loadedLevel);
 	}
 }
