@@ -114,7 +114,7 @@ namespace UnityEngine
 				if (pair.Key is Component c && !(c is Transform))
 					for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType)
 						foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-							if (!f.IsNotSerialized) f.SetValue(pair.Value, Remap(f.GetValue(c), map));
+							if ((f.Attributes & FieldAttributes.NotSerialized) == 0) f.SetValue(pair.Value, Remap(f.GetValue(c), map));
 			return copy;
 		}
 
