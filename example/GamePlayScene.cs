@@ -111,6 +111,7 @@ public static partial class Scenes
 		ride.showcash_anim = CashPopUp("+100", bike.transform);
 		ride.showcash_anim10 = CashPopUp("+10", bike.transform);
 		ride.showcash_anim15 = CashPopUp("+15", bike.transform);
+		if (PlayerPrefs.GetInt("mode") != 0) HeadsetRig(ride, control, index);
 		Placeholders(ride);
 		bike.SetActive(false);
 		return bike;
@@ -157,7 +158,9 @@ public static partial class Scenes
 	{
 		GameObject bullet = Obj("bullet");
 		bullet.tag = "Bullet";
-		Box(bullet, new Vector3(0.3f, 0.3f, 0.3f), true);
+		// Long along the road, so that a bullet that has just caught up meets a rider that the
+		// physics step has moved on.
+		Box(bullet, new Vector3(0.5f, 0.5f, 3), true);
 		bullet.AddComponent<BulletControl>();
 		bullet.AddComponent<destroyThisTimed>().destroyTime = 2;
 		return Engine.Prefab(bullet);

@@ -116,8 +116,12 @@ public static class Host
 	{
 		GameObject bike = GameObject.FindWithTag("Player");
 		if (!bike) return false;
-		float[] xy = value.Split(',').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).Concat(new[] { 0f }).ToArray();
-		object argument = message == "axis_GamePad" ? (object)new Vector2(xy[0], xy[1]) : value == "true" || value == "1";
+		object argument = value == "true" || value == "1";
+		if (message == "axis_GamePad")
+		{
+			float[] xy = value.Split(',').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).Concat(new[] { 0f }).ToArray();
+			argument = new Vector2(xy[0], xy[1]);
+		}
 		bike.SendMessage(message, argument);
 		Frame();
 		return true;

@@ -52,5 +52,4 @@ public static partial class Scenes
 		return collider;
 	}
 
-	public static void GamePlayVR() { }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's physics (Rigidbody, Collider, BoxCollider, WheelCollider,
 // Collision, RaycastHit, Physics), written for this project's scripts and kept plain: bodies move
-// by their velocity (no gravity, no collision response), boxes are world-aligned, and wheels push
+// by their velocity (no gravity, no collision response, drag if set), boxes are world-aligned, and wheels push
 // their body along their own forward, without sliding sideways.
 using System;
 using System.Collections.Generic;
@@ -14,6 +14,8 @@ namespace UnityEngine
 		public Vector3 angularVelocity;
 		public bool isKinematic;
 		public float mass = 1;
+		/// <summary>Air drag: each step the velocity loses drag × step of itself.</summary>
+		public float drag;
 		[NonSerialized] internal Vector3 force;
 		public void AddForce(Vector3 force) { this.force += force; }
 	}
@@ -92,7 +94,7 @@ namespace UnityEngine
 		{
 			foreach (Rigidbody rb in Active<Rigidbody>().Where(r => !r.isKinematic))
 			{
-				rb.velocity += rb.force / rb.mass * dt;
+				rb.velocity = (rb.velocity + rb.force / rb.mass * dt) * Math.Max(0, 1 - rb.drag * dt);
 				rb.force = Vector3.zero;
 			}
 			foreach (WheelCollider wheel in Active<WheelCollider>()) wheel.Drive(dt);

@@ -5,9 +5,9 @@ using Xunit;
 
 public class GamePlayTests
 {
-	static List<string> AdsCalls() { return GameObject.Find("Ads").GetComponent<Ads>().calls; }
-	static string Screen() { return string.Join("\n", Host.ScreenLines()); }
-	static float Kmh(GameObject go) { return go.GetComponent<Rigidbody>().velocity.magnitude * 3.6f; }
+	internal static List<string> AdsCalls() { return GameObject.Find("Ads").GetComponent<Ads>().calls; }
+	internal static string Screen() { return string.Join("\n", Host.ScreenLines()); }
+	internal static float Kmh(GameObject go) { return go.GetComponent<Rigidbody>().velocity.magnitude * 3.6f; }
 
 	/// <summary>"GamePlay" loaded with these prefs (Help 1, so no help overlay, unless given).</summary>
 	internal static BikeControl Ride(params (string key, int value)[] prefs)
@@ -30,10 +30,11 @@ public class GamePlayTests
 		return go;
 	}
 
-	static void ParkTraffic()
+	/// <summary>Stops the spawner, so that a test places what it needs.</summary>
+	internal static void ParkTraffic()
 	{
-		foreach (SpawnObjects spawn in Engine.Scene().Select(g => g.GetComponent<SpawnObjects>()).Where(s => s))
-			spawn.gameObject.SetActive(false);
+		foreach (GameObject spawner in Engine.Scene().Where(g => g.GetComponent<SpawnObjects>() || g.GetComponent<EnemySpawn>()).ToList())
+			spawner.SetActive(false);
 	}
 
 	[Fact]

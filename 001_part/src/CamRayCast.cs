@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// On the head camera: casts a ray along the view each frame and tells BikeControl on which side
-/// the enemy rider looked at rides. Both flags clear while the ray meets no rider.
+/// the enemy rider looked at (or a part of it) rides. Both flags clear while the ray meets no rider.
 /// </summary>
 [System.Serializable]
 public class CamRayCast : MonoBehaviour
@@ -20,9 +20,9 @@ public class CamRayCast : MonoBehaviour
 		look_right = false;
 		look_left = false;
 		RaycastHit hit;
-		if (Physics.Raycast(transform.position, transform.forward, out hit, distance) && hit.collider.gameObject.tag.Equals("EnemyBike"))
+		if (Physics.Raycast(transform.position, transform.forward, out hit, distance) && hit.collider.transform.root.tag.Equals("EnemyBike"))
 		{
-			if (hit.collider.gameObject.transform.position.x > transform.position.x)
+			if (hit.collider.transform.root.position.x > transform.position.x)
 				look_right = true;
 			else
 				look_left = true;

@@ -115,9 +115,9 @@ public class EnemyBikerAI : MonoBehaviour
             }
         }
 
-        // Re-finds the player each frame until one exists; FindWithTag returns null if none is
-        // tagged Player, so GetComponent would then throw.
-        if (!player_)
+        // Re-finds the player and its BikeControl each frame until both exist; FindWithTag
+        // returns null if none is tagged Player, so GetComponent would then throw.
+        if (!player_ || !player_control)
         {
             player_ = GameObject.FindWithTag("Player");
             player_control = (BikeControl)player_.GetComponent("BikeControl");
