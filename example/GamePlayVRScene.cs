@@ -48,8 +48,10 @@ public static partial class Scenes
 		Body(go, 100).drag = 0.05f;
 		Box(go, new Vector3(2, 2, 2), true, new Vector3(0, 1, 0));
 		go.AddComponent<AudioSource>();
-		go.AddComponent<o>().distance = 30;
+		go.AddComponent<o>().distance = 50;
 		EnemyBikerAI ai = go.AddComponent<EnemyBikerAI>();
+		// Enough to catch up from a standing start 6 behind the player.
+		ai.m_torq = 1000;
 		ai.wheel_front = Wheel("wheel_front", go.transform, new Vector3(0, 0.35f, 0.8f), 180);
 		ai.wheel_back = Wheel("wheel_back", go.transform, new Vector3(0, 0.35f, -0.8f), 180);
 		GameObject model = Obj("model", go.transform);

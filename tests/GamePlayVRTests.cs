@@ -107,8 +107,91 @@ public class GamePlayVRTests
 		Host.Wait(3);
 		EnemyBikerAI beside = Rider(bike, 1.2f, 3);
 		Host.Pad("kick_pad", "true");
-		Host.Wait(2);
+		for (int i = 0; i < 60 && !beside.game_over; i++) Host.Frame();
+		Host.Pad("kick_pad", "false");
 		Assert.True(beside.game_over);
 		Assert.Equal(210, PlayerPrefs.GetInt("Cash"));
+	}
+
+	[Fact]
+	public void EnemySpawnClonesCarsPickUpsAndOneRiderThatKeepsPaceAndAttacks()
+	{
+		BikeControl bike = Ride(("mode", 1));
+		bike.transform.position = new Vector3(-6.5f, 96, 0);
+		int most = 0;
+		var seen = new System.Collections.Generic.HashSet<GameObject>();
+		EnemyBikerAI rider = null;
+		bool attacked = false, paced = false;
+		for (int i = 0; i < 30 * 15 && !bike.game_over; i++)
+		{
+			Host.Frame();
+			most = System.Math.Max(most, GameObject.FindGameObjectsWithTag("Enemy").Length);
+			foreach (GameObject car in Engine.Scene().Where(g => g.name.StartsWith("Car") && seen.Add(g)))
+			{
+				Assert.Contains(new[] { -3.25f, 0.75f, 4.75f }, x => System.Math.Abs(x - car.transform.position.x) < 0.6f);
+				Assert.InRange(car.transform.position.z - bike.transform.position.z, 140, 160);
+			}
+			if (!rider && GameObject.FindWithTag("EnemyBike"))
+			{
+				rider = GameObject.FindWithTag("EnemyBike").GetComponent<EnemyBikerAI>();
+				Assert.Equal(bike.transform.position.z - 6, rider.transform.position.z, 0);
+			}
+			if (i == 30 * 5)
+			{
+				Assert.Single(GameObject.FindGameObjectsWithTag("EnemyBike"));
+				Assert.Equal(96.68f, GameObject.FindWithTag("Boost").transform.position.y, 2);
+				Assert.True(GameObject.FindWithTag("Ammo"));
+				Assert.True(rider.norm_speed > 140, "behind, it speeds up by the gap");
+			}
+			paced |= rider && i > 30 * 3 && System.Math.Abs(rider.transform.position.z - bike.transform.position.z) < 3;
+			attacked |= rider && bike.game_control.en_ == rider.name;
+		}
+		Assert.Equal(5, most);
+		Assert.True(paced, "the rider caught up with the player");
+		Assert.True(attacked, "the rider took the attacker's slot");
+		Assert.NotEqual(-6.5f, rider.transform.position.x);
+	}
+
+	[Fact]
+	public void HeadsetCrashSwitchesCamerasAndCountsDownToARetry()
+	{
+		BikeControl bike = Ride(("mode", 1));
+		ParkTraffic();
+		Host.Wait(4);
+		var car = (GameObject)Object.Instantiate(Resources().cars[0], bike.transform.position + new Vector3(0, 0, 20), Quaternion.identity);
+		car.GetComponent<Opponent_AI>().Ai_ = false;
+		for (int i = 0; i < 60 && !bike.game_over; i++) Host.Frame();
+		Assert.True(bike.game_over);
+		Host.Frame();
+		Assert.True(bike.cam1.active);
+		Assert.False(bike.cam2.active);
+		Assert.Equal(Vector3.zero.ToString(), bike.GetComponent<Rigidbody>().velocity.ToString());
+		Host.Wait(10.5f);
+		Assert.True(bike.game_control.gameOver);
+		string screen = Screen();
+		Assert.Contains("Texture vr_gameOver [0,0,1280,800]", screen);
+		Assert.Contains("Texture vr_timer2 [279,400,83,128]", screen);
+		Assert.Contains("Texture vr_timer2 [919,400,83,128]", screen);
+		Host.Wait(1.5f);
+		Assert.Contains("Texture vr_timer1 [279,400,83,128]", Screen());
+		Host.Wait(1.5f);
+		Assert.Contains("Texture vr_timer0 [919,400,83,128]", Screen());
+		Host.Wait(1.5f);
+		Assert.False(bike);
+		Assert.Equal("GamePlayVR", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void EscapePausesAndResumesTheHeadsetRide()
+	{
+		BikeControl bike = Ride(("mode", 2));
+		Host.Wait(3);
+		Host.Key(KeyCode.Escape);
+		Assert.Equal(0, Time.timeScale);
+		Assert.Contains("Texture pause_bg", Screen());
+		Assert.Equal(new[] { "ShowNativeAd", "InterstitialAD" }, AdsCalls().Skip(AdsCalls().Count - 2));
+		Host.Key(KeyCode.Escape);
+		Assert.Equal(1, Time.timeScale);
+		Assert.DoesNotContain("pause_bg", Screen());
 	}
 }
