@@ -86,7 +86,7 @@ public static partial class Scenes
 		GameObject model = Obj("model", ride.biker_angle.transform);
 		ride.anim = Animated(model);
 		ride.HitBiker_control = model.AddComponent<HitBikerControl>();
-		GameObject rider = Obj("rider", ride.biker_angle.transform, new Vector3(0, 0.6f, -0.2f));
+		GameObject rider = Obj("rider", ride.biker_angle.transform, new Vector3(0, 0.6f, 0.2f));
 		ride.anim_biker = Animated(rider);
 		rider.AddComponent<AudioSource>();
 		BikerControl biker = ride.biker_ = rider.AddComponent<BikerControl>();
@@ -95,7 +95,9 @@ public static partial class Scenes
 		biker.gun_inhand = Obj("gun_inhand", rider.transform);
 		biker.gun_inhand.SetActive(false);
 		biker.gun_pocket = Obj("gun_pocket", rider.transform);
-		biker.bullet_point = Obj("bullet_point", rider.transform, new Vector3(0.3f, 0.6f, 0.8f));
+		// biker_angle turns the rider round (its y is kept near 180), so the muzzle faces back in it.
+		biker.bullet_point = Obj("bullet_point", rider.transform, new Vector3(-0.3f, 0.6f, -0.8f));
+		biker.bullet_point.transform.localEulerAngles = new Vector3(0, 180, 0);
 		biker.bullet = Bullet();
 		biker.right_hand = Obj("right_hand", rider.transform);
 		biker.left_hand = Obj("left_hand", rider.transform);
