@@ -77,6 +77,7 @@ namespace UnityEngine
 			if (index < 0 || index >= scenes.Count) { Debug.LogError("Level " + level + " is not in the build list"); return; }
 			foreach (GameObject go in Scene().ToList())
 				if (!go.transform.root.gameObject.persistent) Kill(go);
+			scene.RemoveAll(g => g.prefab);
 			loadedLevel = index;
 			loadedLevelName = scenes[index].Key;
 			Build(scenes[index].Value);
