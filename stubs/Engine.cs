@@ -266,7 +266,7 @@ namespace UnityEngine
 			{
 				if (t.owner.destroyed) { timers.Remove(t); continue; }
 				if (time + 1e-4f < t.due || !Live(t.owner)) continue;
-				if (t.repeat >= 0) t.due += Math.Max(t.repeat, Frame); else timers.Remove(t);
+				t.due += Math.Max(t.repeat, Frame);
 				Call(t.owner, t.method, null, false);
 			}
 			foreach (Routine r in routines.ToList())

@@ -58,7 +58,6 @@ namespace UnityEngine
 		public void StartCoroutine(IEnumerator routine) { Engine.StartCoroutine(this, routine); }
 		public void StartCoroutine_Auto(IEnumerator routine) { Engine.StartCoroutine(this, routine); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1); }
 		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
 	}
 
@@ -156,8 +155,6 @@ namespace UnityEngine
 
 		public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
@@ -170,7 +167,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
-		public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
 
 		public Vector3 position
 		{

@@ -78,7 +78,6 @@ namespace UnityEngine
 	{
 		public float distance { get; internal set; }
 		public Collider collider { get; internal set; }
-		public Vector3 point { get; internal set; }
 	}
 
 	public static class Physics
@@ -162,7 +161,7 @@ namespace UnityEngine
 				if (hit && !inside && near <= best)
 				{
 					best = near;
-					hitInfo = new RaycastHit { distance = near, collider = box, point = origin + d * near };
+					hitInfo = new RaycastHit { distance = near, collider = box };
 				}
 			}
 			return hitInfo.collider != null;
