@@ -70,7 +70,8 @@ public static partial class Scenes
 		GameObject bike = Obj("Bike" + index, null, new Vector3(Lanes[1], Ground, 0));
 		bike.tag = "Player";
 		Body(bike, 100);
-		Box(bike, new Vector3(0.8f, 1.4f, 2), false, new Vector3(0, 0.7f, 0));
+		// Low, below the enemy riders' side rays (cast 1 above them), which look out for traffic.
+		Box(bike, new Vector3(0.8f, 0.9f, 2), false, new Vector3(0, 0.45f, 0));
 		bike.AddComponent<AudioSource>();
 		BikeControl ride = bike.AddComponent<BikeControl>();
 		Placeholders(bike.AddComponent<BikeSound>());

@@ -127,6 +127,16 @@ public static class Host
 		return true;
 	}
 
+	/// <summary>Stands in for the headset's head tracking: turns the ridden bike's head camera from straight ahead.</summary>
+	public static bool Look(float yaw, float pitch)
+	{
+		GameObject bike = GameObject.FindWithTag("Player");
+		BikeControl ride = bike ? bike.GetComponent<BikeControl>() : null;
+		if (!ride || !ride.cam2) return false;
+		ride.cam2.transform.localEulerAngles = new Vector3(-pitch, yaw, 0);
+		return true;
+	}
+
 	public static IEnumerable<string> ScreenLines()
 	{
 		yield return "scene: " + Application.loadedLevelName;
@@ -155,6 +165,7 @@ public static class Host
 				case "release": Release(); return "released";
 				case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); return "pressed key " + w[1];
 				case "tilt": Input.acceleration = new Vector3(Num(w, 1), Num(w, 2), Num(w, 3)); return "tilt " + Input.acceleration;
+				case "look": return Look(Num(w, 1), Num(w, 2)) ? "looking " + Num(w, 1) + " " + Num(w, 2) : "no head camera to turn";
 				case "wait": return "waited " + Wait(Num(w, 1)) + " frames";
 				case "press": return Press(w[1]) ? "pressed " + w[1] : "no button " + w[1] + " to press";
 				case "pad": return Pad(w[1], w[2]) ? "sent " + w[1] + " " + w[2] : "no bike to send it to";

@@ -145,7 +145,7 @@ namespace UnityEngine
 			return Raycast(origin, direction, out RaycastHit _, maxDistance);
 		}
 
-		/// <summary>Nearest box along the ray; a ray that starts inside a box does not hit it.</summary>
+		/// <summary>Nearest box along the ray; a ray that starts inside a box or on its face does not hit it.</summary>
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
 		{
 			hitInfo = default(RaycastHit);
@@ -157,7 +157,7 @@ namespace UnityEngine
 				Vector3 min = box.min, max = box.max;
 				bool hit = Slab(origin.x, d.x, min.x, max.x, ref near, ref far) && Slab(origin.y, d.y, min.y, max.y, ref near, ref far)
 					&& Slab(origin.z, d.z, min.z, max.z, ref near, ref far);
-				bool inside = origin.x > min.x && origin.x < max.x && origin.y > min.y && origin.y < max.y && origin.z > min.z && origin.z < max.z;
+				bool inside = origin.x >= min.x && origin.x <= max.x && origin.y >= min.y && origin.y <= max.y && origin.z >= min.z && origin.z <= max.z;
 				if (hit && !inside && near <= best)
 				{
 					best = near;

@@ -64,18 +64,26 @@ public class GamePlayVRTests
 		BikeControl bike = Ride(("mode", 1));
 		ParkTraffic();
 		Host.Wait(3);
-		EnemyBikerAI rider = Rider(bike, 1.2f, 3);
-		bool looked = false;
-		for (int i = 0; i < 90 && !rider.game_over; i++)
+		Assert.Equal("cannot read: look right", Host.Execute("look right"));
+		int cash = 0;
+		foreach (var (side, state) in new[] { (1, "Kick2"), (-1, "Kick1") })
 		{
-			bike.cam2.transform.LookAt(rider.transform.position + new Vector3(0, 1, 0));
-			Host.Frame();
-			looked |= bike.camRay.look_right && !bike.camRay.look_left;
+			EnemyBikerAI rider = Rider(bike, 1.2f * side, 1);
+			Host.Execute("look " + 70 * side);
+			bool kicked = false;
+			for (int i = 0; i < 90 && !rider.game_over; i++)
+			{
+				Host.Frame();
+				kicked |= bike.anim.state == state;
+			}
+			Assert.True(kicked, state);
+			Assert.True(rider.game_over);
+			Assert.Equal(cash += 100, PlayerPrefs.GetInt("Cash"));
+			Assert.False(bike.game_over);
+			Host.Execute("look 0");
+			Host.Wait(2);
+			Assert.False(bike.camRay.look_right || bike.camRay.look_left);
 		}
-		Assert.True(looked);
-		Assert.True(rider.game_over);
-		Assert.Equal(100, PlayerPrefs.GetInt("Cash"));
-		Assert.False(bike.game_over);
 	}
 
 	[Fact]
@@ -114,14 +122,14 @@ public class GamePlayVRTests
 	}
 
 	[Fact]
-	public void EnemySpawnClonesCarsPickUpsAndOneRiderThatKeepsPaceAndAttacks()
+	public void EnemySpawnClonesCarsPickUpsAndOneRiderThatComesAlongsideAndKicks()
 	{
 		BikeControl bike = Ride(("mode", 1));
-		bike.transform.position = new Vector3(-6.5f, 96, 0);
+		bike.transform.position = new Vector3(4.75f, 96, 0);
 		int most = 0;
 		var seen = new System.Collections.Generic.HashSet<GameObject>();
 		EnemyBikerAI rider = null;
-		bool attacked = false, paced = false;
+		bool attacked = false, paced = false, alongside = false;
 		for (int i = 0; i < 30 * 15 && !bike.game_over; i++)
 		{
 			Host.Frame();
@@ -145,11 +153,16 @@ public class GamePlayVRTests
 			}
 			paced |= rider && i > 30 * 3 && System.Math.Abs(rider.transform.position.z - bike.transform.position.z) < 3;
 			attacked |= rider && bike.game_control.en_ == rider.name;
+			alongside |= rider && System.Math.Abs(rider.transform.position.x - bike.transform.position.x) < 1.4f
+				&& System.Math.Abs(rider.transform.position.z - bike.transform.position.z) < 2;
 		}
 		Assert.Equal(5, most);
 		Assert.True(paced, "the rider caught up with the player");
 		Assert.True(attacked, "the rider took the attacker's slot");
-		Assert.NotEqual(-6.5f, rider.transform.position.x);
+		Assert.True(alongside, "the rider closed in beside the player");
+		Assert.True(bike.game_over, "the rider's kick knocked the player down");
+		Assert.StartsWith("Kick", rider.anim.state);
+		Assert.Equal(rider.name, bike.game_control.en_);
 	}
 
 	[Fact]
