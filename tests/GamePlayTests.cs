@@ -201,6 +201,7 @@ public class GamePlayTests
 		Assert.Equal(100, PlayerPrefs.GetInt("Cash"));
 
 		GameObject car = Deploy("Car1", 4.75f, bike.transform.position.z + 40);
+		car.GetComponent<Opponent_AI>().Ai_ = false;
 		Host.Wait(0.5f);
 		Host.Hold(1210, 730);
 		Host.Wait(2);
@@ -242,6 +243,8 @@ public class GamePlayTests
 		ParkTraffic();
 		Host.Wait(3);
 		EnemyBikerAI_Active one = Rider("EnemyBiker1", 0, -6);
+		// Out of the attack window, a second rider leaves the attacker's slot to the first.
+		Rider("EnemyBiker2", 0, -20);
 		Host.Wait(3);
 		Assert.Equal(bike.transform.position.z - 6, one.transform.position.z, 0);
 		for (int i = 0; i < 600 && !bike.game_over; i++) Host.Frame();

@@ -87,6 +87,18 @@ public class GamePlayVRTests
 	}
 
 	[Fact]
+	public void ARiderOutOfRangeLeavesTheAttackersSlotToTheRiderBeside()
+	{
+		BikeControl bike = Ride(("mode", 1));
+		ParkTraffic();
+		Host.Wait(3);
+		EnemyBikerAI beside = Rider(bike, 1.2f, 1);
+		Rider(bike, 0, -20).name = "EnemyBiker(Clone)1";
+		Host.Wait(0.5f);
+		Assert.Equal(beside.name, bike.game_control.en_);
+	}
+
+	[Fact]
 	public void GamepadBoostsStuntsShootsAndKicks()
 	{
 		BikeControl bike = Ride(("mode", 2));

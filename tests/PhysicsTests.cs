@@ -50,7 +50,7 @@ public class PhysicsTests
 	}
 
 	[Fact]
-	public void OpponentCarTakesTheFreeLeftLaneAndDrivesUpToItsSpeed()
+	public void OpponentCarMovesOneLaneToTheFreeLeftAndDrivesUpToItsSpeed()
 	{
 		Engine.Reset();
 		PlayerPrefs.Open(null);
@@ -80,7 +80,7 @@ public class PhysicsTests
 		float x = car.transform.position.x;
 		Assert.True(x < 4.75f - 1 && x > -3.25f, "moving left, at " + x);
 		Run(4f);
-		Assert.Equal(-3.25f, car.transform.position.x, 1);
+		Assert.Equal(0.75f, car.transform.position.x, 1);
 		float kmh = car.GetComponent<Rigidbody>().velocity.magnitude * 3.6f;
 		Assert.InRange(kmh, 100, 103);
 		Assert.Equal(0, car.GetComponent<Opponent_AI>().wheels_[0].motorTorque);

@@ -51,6 +51,7 @@ public class EnemyBikerAI : MonoBehaviour
     public Vector3 rg_init_pos; 
     public Vector3 rg_dol_init_pos; 
     public Vector3 rg_dol_init_rot;
+    private float init_mass;
 
     private bool pri_right;
     private bool pri_left;
@@ -80,6 +81,7 @@ public class EnemyBikerAI : MonoBehaviour
         rg_dol_init_rot = rg_doll_rigid.transform.localEulerAngles;
 
         rg_init_pos = rg_doll.transform.localPosition;
+        init_mass = GetComponent<Rigidbody>().mass;
 
         rg_doll.SetActive(false);
         
@@ -420,10 +422,11 @@ public class EnemyBikerAI : MonoBehaviour
             }
             else
             {
-                // Out of range releases the attacker slot and cancels the kick; ai_timer only
-                // counts down here, so attacks wait up to 3 s after the last dodge.
+                // Out of range releases the attacker slot if this bike holds it and cancels the kick;
+                // ai_timer only counts down here, so attacks wait up to 3 s after the last dodge.
                 Ai_ = true;
-                game_control.en_ = "null";
+                if (game_control.en_.Equals(this.gameObject.name))
+                    game_control.en_ = "null";
                 anim.SetInteger("Hit",0);
                 if (ai_timer > 0)
                     ai_timer -= Time.deltaTime;
@@ -527,7 +530,8 @@ public class EnemyBikerAI : MonoBehaviour
 	
 	    dest_ = false;
 	
-	    // Undoes the kinematic flag set when the object was parked.
+	    // Undoes the crash mass and the kinematic flag set when the object was parked.
+	    this.gameObject.GetComponent<Rigidbody>().mass = init_mass;
 	    this.gameObject.GetComponent<Rigidbody>().isKinematic = false;
             
 	    // Cleared last so Update and hit handlers stay idle until the reset is complete.
@@ -577,7 +581,7 @@ public class EnemyBikerAI : MonoBehaviour
             }
         }
 	    else
-	        if(ob.gameObject.tag.Equals("Enemy") || ob.gameObject.tag.Equals("Player"))
+	        if((ob.gameObject.tag.Equals("Enemy") || ob.gameObject.tag.Equals("Player")) && !game_over)
 	        {
 	    	 	game_over = true;
 

@@ -80,6 +80,8 @@ public class EnemyBikerAI_Active : MonoBehaviour
 
 	public Vector3 rg_dol_init_rot;
 
+	private float init_mass;
+
 	private bool pri_right;
 
 	private bool pri_left;
@@ -112,11 +114,12 @@ public class EnemyBikerAI_Active : MonoBehaviour
 
 	public virtual void Start()
 	{
-		// Ragdoll local poses are captured once here so ResetObject can restore them when the same
-		// instance is reused.
+		// Ragdoll local poses and the mass are captured once here so ResetObject can restore them
+		// when the same instance is reused.
 		rg_init_pos = rg_doll.transform.localPosition;
 		rg_dol_init_pos = rg_doll_rigid.transform.localPosition;
 		rg_dol_init_rot = rg_doll_rigid.transform.localEulerAngles;
+		init_mass = GetComponent<Rigidbody>().mass;
 		rg_doll.SetActive(value: false);
 		if (PlayerPrefs.GetInt("Sound") == 0)
 		{
@@ -204,6 +207,7 @@ public class EnemyBikerAI_Active : MonoBehaviour
 				position3.x = num5;
 				base.gameObject.transform.position = position3;
 				StraightLine();
+				speed_cur = player_.GetComponent<Rigidbody>().velocity.magnitude * 3.6f;
 				// Kick flags are cleared once no kick animation is playing, so a flag set for one
 				// kick cannot trigger a hit later.
 				if (!anim.GetCurrentAnimatorStateInfo(0).IsName("Base Layer.Kick1") && !anim.GetCurrentAnimatorStateInfo(0).IsName("Base Layer.Kick2") && (hit_bike.hit_left || hit_bike.hit_right))
@@ -413,10 +417,13 @@ public class EnemyBikerAI_Active : MonoBehaviour
 				}
 				return;
 			}
-			// Outside the attack window, the rider releases the shared attacker slot, stops
-			// kicking and runs down the cooldown.
+			// Outside the attack window, the rider releases the shared attacker slot if it holds
+			// it, stops kicking and runs down the cooldown.
 			Ai_ = true;
-			game_control.en_ = "null";
+			if (game_control.en_.Equals(base.gameObject.name))
+			{
+				game_control.en_ = "null";
+			}
 			anim.SetInteger("Hit", 0);
 			if (ai_timer > 0f)
 			{
@@ -467,6 +474,7 @@ public class EnemyBikerAI_Active : MonoBehaviour
 		anim.SetBool("crash", value: false);
 		game_over = false;
 		dest_ = false;
+		base.gameObject.GetComponent<Rigidbody>().mass = init_mass;
 		base.gameObject.GetComponent<Rigidbody>().isKinematic = false;
 		base.gameObject.GetComponent<o>().readyToDeploy = false;
 		if (PlayerPrefs.GetInt("Sound") == 0)
@@ -493,8 +501,7 @@ public class EnemyBikerAI_Active : MonoBehaviour
 			rg_doll_rigid.GetComponent<Rigidbody>().velocity = base.gameObject.GetComponent<Rigidbody>().velocity;
 			base.gameObject.GetComponent<Rigidbody>().velocity = Vector3.zero;
 			base.gameObject.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
-			// The launch force scales with speed_cur, which this class never assigns, so its value
-			// depends on the default.
+			// The launch force scales with speed_cur, the player's km/h in the last live frame.
 			rg_doll_rigid.GetComponent<Rigidbody>().AddForce(new Vector3(0f, 0f, 80f) * speed_cur);
 			base.gameObject.GetComponent<Rigidbody>().AddForce(new Vector3(0f, 0f, 80f) * speed_cur);
 			StartCoroutine(explodeSelf());
@@ -508,7 +515,7 @@ public class EnemyBikerAI_Active : MonoBehaviour
 				GetComponent<AudioSource>().Play();
 			}
 		}
-		else if (ob.gameObject.tag.Equals("Enemy"))
+		else if (ob.gameObject.tag.Equals("Enemy") && !game_over)
 		{
 			game_over = true;
 			cur_body_hide.active = false;

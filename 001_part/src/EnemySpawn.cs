@@ -120,8 +120,8 @@ public class EnemySpawn : MonoBehaviour
 				index = 0;
 			}
 			Vector3 position = base.transform.position;
-			// Maps Random.value onto a 0 to Length-1 index; a value of exactly 0 would give -1.
-			int num = Mathf.CeilToInt(UnityEngine.Random.value * (float)spawn_pos.Length);
+			// Maps Random.value onto a 0 to Length-1 index; a value of exactly 0 gives 0 too.
+			int num = Mathf.CeilToInt(Mathf.Clamp(UnityEngine.Random.value * (float)spawn_pos.Length, 1, spawn_pos.Length));
 			num--;
 			position.x = spawn_pos[num];
 			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(cars[index], position, Quaternion.identity);
@@ -134,7 +134,7 @@ public class EnemySpawn : MonoBehaviour
 	public virtual IEnumerator spawn_bos_nos()
 	{
 		Vector3 position = base.transform.position;
-		int num = Mathf.CeilToInt(UnityEngine.Random.value * (float)spawn_pos.Length);
+		int num = Mathf.CeilToInt(Mathf.Clamp(UnityEngine.Random.value * (float)spawn_pos.Length, 1, spawn_pos.Length));
 		num--;
 		position.x = spawn_pos[num];
 		// The boost and nitro pickups (elements 0 and 1) spawn 3 seconds apart at a fixed height,
@@ -144,7 +144,7 @@ public class EnemySpawn : MonoBehaviour
 		count_++;
 		yield return new WaitForSeconds(3f);
 		position = base.transform.position;
-		int num2 = Mathf.CeilToInt(UnityEngine.Random.value * (float)spawn_pos.Length);
+		int num2 = Mathf.CeilToInt(Mathf.Clamp(UnityEngine.Random.value * (float)spawn_pos.Length, 1, spawn_pos.Length));
 		num2--;
 		position.x = spawn_pos[num2];
 		GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(bost_nos[1], new Vector3(position.x, 96.68038f, position.z), Quaternion.identity);

@@ -169,7 +169,7 @@ public class Opponent_AI  : MonoBehaviour
 		// the nearest obstacle there is more than 4.5 units away.
 		if (cur_x > 0.75f && left_ != false)
 		{
-			des_x = -3.25f;
+			des_x = 0.75f;
 		}
 		else
 		{

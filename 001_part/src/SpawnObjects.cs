@@ -97,7 +97,7 @@ public class SpawnObjects : MonoBehaviour
         if (index < cars.Length - 1) index++;
         else index = 0;
 		Vector3 pos_ = transform.position ;
-		int rndNr = Mathf.CeilToInt(Random.value * spawn_pos.Length);
+		int rndNr = Mathf.CeilToInt(Mathf.Clamp(Random.value * spawn_pos.Length, 1, spawn_pos.Length));
 		rndNr = rndNr-1;
 		pos_.x = spawn_pos[rndNr];
         if(cars[ index ].GetComponent<o>().readyToDeploy)
@@ -168,7 +168,7 @@ public class SpawnObjects : MonoBehaviour
     public virtual System.Collections.IEnumerator spawn_bos_nos()
     {
         Vector3 pos_ = transform.position;
-        int rndNr = Mathf.CeilToInt(Random.value * spawn_pos.Length);
+        int rndNr = Mathf.CeilToInt(Mathf.Clamp(Random.value * spawn_pos.Length, 1, spawn_pos.Length));
         rndNr = rndNr - 1;
         pos_.x = spawn_pos[rndNr];
         // Boosts use a fixed height instead of the spawner's y.
@@ -181,7 +181,7 @@ public class SpawnObjects : MonoBehaviour
 
         yield return new WaitForSeconds(3);
         pos_ = transform.position;
-        int rndNr1 = Mathf.CeilToInt(Random.value * spawn_pos.Length);
+        int rndNr1 = Mathf.CeilToInt(Mathf.Clamp(Random.value * spawn_pos.Length, 1, spawn_pos.Length));
         rndNr1 = rndNr1 - 1;
         pos_.x = spawn_pos[rndNr1];
         pos_.y = 96.68f;
