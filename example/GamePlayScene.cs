@@ -185,7 +185,7 @@ public static partial class Scenes
 		Box(car, new Vector3(2, 1.5f, 4), false, new Vector3(0, 0.75f, 0));
 		Box(car, new Vector3(8, 2, 4), true, new Vector3(0, 1, 0));
 		car.AddComponent<AudioSource>().clip = new AudioClip("car");
-		o pool = car.AddComponent<o>();
+		PooledObject pool = car.AddComponent<PooledObject>();
 		pool.readyToDeploy = parked;
 		pool.distance = 30;
 		Opponent_AI ai = car.AddComponent<Opponent_AI>();
@@ -205,8 +205,8 @@ public static partial class Scenes
 		Body(go, 100).isKinematic = true;
 		Box(go, new Vector3(2, 2, 2), true, new Vector3(0, 1, 0));
 		go.AddComponent<AudioSource>();
-		go.AddComponent<o>().readyToDeploy = true;
-		go.GetComponent<o>().distance = 30;
+		go.AddComponent<PooledObject>().readyToDeploy = true;
+		go.GetComponent<PooledObject>().distance = 30;
 		EnemyBikerAI_Active ai = go.AddComponent<EnemyBikerAI_Active>();
 		ai.wheel_front = Wheel("wheel_front", go.transform, new Vector3(0, 0.35f, 0.8f), 180);
 		ai.wheel_back = Wheel("wheel_back", go.transform, new Vector3(0, 0.35f, -0.8f));
@@ -224,7 +224,7 @@ public static partial class Scenes
 		GameObject pickUp = Obj(tag, null, Parked);
 		pickUp.tag = tag;
 		Box(pickUp, new Vector3(1.5f, 1.5f, 1.5f), true);
-		o pool = pickUp.AddComponent<o>();
+		PooledObject pool = pickUp.AddComponent<PooledObject>();
 		pool.readyToDeploy = true;
 		pool.distance = 30;
 		return pickUp;

@@ -20,7 +20,7 @@ public static partial class Scenes
 		GameObject explode = Explosion();
 		spawn.cars = new[] { "Car", "CarB" }.Select(n => Engine.Prefab(TrafficCar(n, Vector3.zero, explode, false))).ToArray();
 		spawn.bost_nos = new[] { Engine.Prefab(PickUp("Boost")), Engine.Prefab(PickUp("Ammo")) };
-		foreach (GameObject pickUp in spawn.bost_nos) pickUp.GetComponent<o>().readyToDeploy = false;
+		foreach (GameObject pickUp in spawn.bost_nos) pickUp.GetComponent<PooledObject>().readyToDeploy = false;
 		spawn.enemyBikes = new[] { Engine.Prefab(HeadsetEnemyRider("EnemyBiker", explode)) };
 	}
 
@@ -48,7 +48,7 @@ public static partial class Scenes
 		Body(go, 100).drag = 0.05f;
 		Box(go, new Vector3(2, 2, 2), true, new Vector3(0, 1, 0));
 		go.AddComponent<AudioSource>();
-		go.AddComponent<o>().distance = 50;
+		go.AddComponent<PooledObject>().distance = 50;
 		EnemyBikerAI ai = go.AddComponent<EnemyBikerAI>();
 		// Enough to catch up from a standing start 6 behind the player.
 		ai.m_torq = 1000;

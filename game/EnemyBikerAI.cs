@@ -97,7 +97,7 @@ public class EnemyBikerAI : MonoBehaviour
     public virtual void Update()
     {
         // A parked bike is skipped entirely until ResetObject clears readyToDeploy.
-        if(this.gameObject.GetComponent<o>().readyToDeploy)
+        if(this.gameObject.GetComponent<PooledObject>().readyToDeploy)
             return;
        
         if (game_control.pause_)
@@ -460,7 +460,7 @@ public class EnemyBikerAI : MonoBehaviour
     //UnityScript: function OnTriggerEnter (ob : Collider)
     public virtual void OnTriggerEnter(Collider ob)
     {
-        if(this.gameObject.GetComponent<o>().readyToDeploy)
+        if(this.gameObject.GetComponent<PooledObject>().readyToDeploy)
             return;
 
         // Trigger and collision versions of the bullet hit share the same crash steps; change both
@@ -535,7 +535,7 @@ public class EnemyBikerAI : MonoBehaviour
 	    this.gameObject.GetComponent<Rigidbody>().isKinematic = false;
             
 	    // Cleared last so Update and hit handlers stay idle until the reset is complete.
-	    this.gameObject.GetComponent<o>().readyToDeploy = false;
+	    this.gameObject.GetComponent<PooledObject>().readyToDeploy = false;
        
         if(PlayerPrefs.GetInt("Sound", 0) == 0 )
         {
@@ -549,7 +549,7 @@ public class EnemyBikerAI : MonoBehaviour
     //UnityScript: function OnCollisionEnter(ob : Collision)
     public virtual void OnCollisionEnter(Collision ob)
     {
-        if(this.gameObject.GetComponent<o>().readyToDeploy)
+        if(this.gameObject.GetComponent<PooledObject>().readyToDeploy)
             return;
 
         if (ob.gameObject.tag.Equals("Bullet") && !game_over)
@@ -632,7 +632,7 @@ public class EnemyBikerAI : MonoBehaviour
     //UnityScript: function OnTriggerStay (ob : Collider)
     public virtual void OnTriggerStay(Collider ob)
     {
-        if (this.gameObject.GetComponent<o>().readyToDeploy)
+        if (this.gameObject.GetComponent<PooledObject>().readyToDeploy)
             return;
 
         if (ob.gameObject.tag.Equals("Player"))

@@ -139,9 +139,9 @@ public class EnemyBikerAI_Active : MonoBehaviour
 	public virtual void Update()
 	{
 		EnemyBikerAI_Active enemyBikerAI_Active = this;
-		// While the o component flags the object as waiting to be deployed, all movement, audio
+		// While the PooledObject component flags the object as waiting to be deployed, all movement, audio
 		// and AI are skipped.
-		if (base.gameObject.GetComponent<o>().readyToDeploy)
+		if (base.gameObject.GetComponent<PooledObject>().readyToDeploy)
 		{
 			return;
 		}
@@ -476,7 +476,7 @@ public class EnemyBikerAI_Active : MonoBehaviour
 		dest_ = false;
 		base.gameObject.GetComponent<Rigidbody>().mass = init_mass;
 		base.gameObject.GetComponent<Rigidbody>().isKinematic = false;
-		base.gameObject.GetComponent<o>().readyToDeploy = false;
+		base.gameObject.GetComponent<PooledObject>().readyToDeploy = false;
 		if (PlayerPrefs.GetInt("Sound") == 0)
 		{
 			GetComponent<AudioSource>().clip = bike_sound;
@@ -487,7 +487,7 @@ public class EnemyBikerAI_Active : MonoBehaviour
 
 	public virtual void OnTriggerEnter(Collider ob)
 	{
-		if (base.gameObject.GetComponent<o>().readyToDeploy)
+		if (base.gameObject.GetComponent<PooledObject>().readyToDeploy)
 		{
 			return;
 		}
@@ -554,7 +554,7 @@ public class EnemyBikerAI_Active : MonoBehaviour
 
 	public virtual void OnTriggerStay(Collider ob)
 	{
-		if (!base.gameObject.GetComponent<o>().readyToDeploy && ob.gameObject.tag.Equals("Player") && !dest_)
+		if (!base.gameObject.GetComponent<PooledObject>().readyToDeploy && ob.gameObject.tag.Equals("Player") && !dest_)
 		{
 			// A pending kick lands only when the player is on the kicking side. Clearing the flag
 			// first limits each kick to one GetHit.

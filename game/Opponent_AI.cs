@@ -60,7 +60,7 @@ public class Opponent_AI  : MonoBehaviour
 	{
 		// Pooled cars waiting to be deployed skip all driving logic until ResetObject clears
 		// readyToDeploy.
-		if (gameObject.GetComponent<o>().readyToDeploy)
+		if (gameObject.GetComponent<PooledObject>().readyToDeploy)
 		{
 			return;
 		}
@@ -289,7 +289,7 @@ public class Opponent_AI  : MonoBehaviour
 		transform.GetComponent<Rigidbody>().velocity = Vector3.zero;
 		transform.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
 		dest_ = false;
-		gameObject.GetComponent<o>().readyToDeploy = false;
+		gameObject.GetComponent<PooledObject>().readyToDeploy = false;
 		gameObject.tag = "Enemy";
 	}
 	

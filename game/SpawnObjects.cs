@@ -100,9 +100,9 @@ public class SpawnObjects : MonoBehaviour
 		int rndNr = Mathf.CeilToInt(Mathf.Clamp(Random.value * spawn_pos.Length, 1, spawn_pos.Length));
 		rndNr = rndNr-1;
 		pos_.x = spawn_pos[rndNr];
-        if(cars[ index ].GetComponent<o>().readyToDeploy)
+        if(cars[ index ].GetComponent<PooledObject>().readyToDeploy)
         {
-            cars[index].GetComponent<o>().readyToDeploy = false;
+            cars[index].GetComponent<PooledObject>().readyToDeploy = false;
             cars[index].transform.position = pos_;
             cars[index].SendMessage("ResetObject", pos_.x);
         }
@@ -119,9 +119,9 @@ public class SpawnObjects : MonoBehaviour
 			else
 				rndNr ++;
 			pos_.x = spawn_pos[rndNr];
-            if (cars[index].GetComponent<o>().readyToDeploy)
+            if (cars[index].GetComponent<PooledObject>().readyToDeploy)
             {
-                cars[index].GetComponent<o>().readyToDeploy = false;
+                cars[index].GetComponent<PooledObject>().readyToDeploy = false;
                 cars[index].transform.position = pos_;
                 cars[index].SendMessage("ResetObject", pos_.x);
             }
@@ -135,9 +135,9 @@ public class SpawnObjects : MonoBehaviour
 			else
 				rndNr ++;
 			pos_.x = spawn_pos[rndNr];
-            if (cars[index].GetComponent<o>().readyToDeploy)
+            if (cars[index].GetComponent<PooledObject>().readyToDeploy)
             {
-                cars[index].GetComponent<o>().readyToDeploy = false;
+                cars[index].GetComponent<PooledObject>().readyToDeploy = false;
                 cars[index].transform.position = pos_;
                 cars[index].SendMessage("ResetObject", pos_.x);
             }
@@ -155,9 +155,9 @@ public class SpawnObjects : MonoBehaviour
 			else
 				rndNr ++;
 			pos_.x = spawn_pos[rndNr];
-            if (cars[index].GetComponent<o>().readyToDeploy)
+            if (cars[index].GetComponent<PooledObject>().readyToDeploy)
             {
-                cars[index].GetComponent<o>().readyToDeploy = false;
+                cars[index].GetComponent<PooledObject>().readyToDeploy = false;
                 cars[index].transform.position = pos_;
                 cars[index].SendMessage("ResetObject", pos_.x);
             }
@@ -173,9 +173,9 @@ public class SpawnObjects : MonoBehaviour
         pos_.x = spawn_pos[rndNr];
         // Boosts use a fixed height instead of the spawner's y.
         pos_.y = 96.68f;
-        if (bost_nos[0].GetComponent<o>().readyToDeploy)
+        if (bost_nos[0].GetComponent<PooledObject>().readyToDeploy)
         {
-            bost_nos[0].GetComponent<o>().readyToDeploy = false;
+            bost_nos[0].GetComponent<PooledObject>().readyToDeploy = false;
             bost_nos[0].transform.position = pos_;
         }
 
@@ -185,9 +185,9 @@ public class SpawnObjects : MonoBehaviour
         rndNr1 = rndNr1 - 1;
         pos_.x = spawn_pos[rndNr1];
         pos_.y = 96.68f;
-        if (bost_nos[1].GetComponent<o>().readyToDeploy)
+        if (bost_nos[1].GetComponent<PooledObject>().readyToDeploy)
         {
-            bost_nos[1].GetComponent<o>().readyToDeploy = false;
+            bost_nos[1].GetComponent<PooledObject>().readyToDeploy = false;
             bost_nos[1].transform.position = pos_;
         }
     }
@@ -201,7 +201,7 @@ public class SpawnObjects : MonoBehaviour
 
         foreach(GameObject gameObj in enemyBikes)
         {
-            if(!gameObj.GetComponent<o>().readyToDeploy)
+            if(!gameObj.GetComponent<PooledObject>().readyToDeploy)
             {
                 allObjectsCount++;
                 return;
@@ -213,7 +213,7 @@ public class SpawnObjects : MonoBehaviour
         if (index2 < enemyBikes.Length - 1) index2++;
         else index2 = 0;
 
-        if (enemyBikes[index2].GetComponent<o>().readyToDeploy)
+        if (enemyBikes[index2].GetComponent<PooledObject>().readyToDeploy)
         {
             enemyBikes[index2].transform.position = pos_player;
             enemyBikes[index2].SendMessage("ResetObject", pos_player.x);

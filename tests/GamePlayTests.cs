@@ -24,7 +24,7 @@ public class GamePlayTests
 	static GameObject Deploy(string name, float x, float z)
 	{
 		GameObject go = GameObject.Find(name);
-		go.GetComponent<o>().readyToDeploy = false;
+		go.GetComponent<PooledObject>().readyToDeploy = false;
 		go.transform.position = new Vector3(x, 96, z);
 		go.SendMessage("ResetObject", x, SendMessageOptions.DontRequireReceiver);
 		return go;
@@ -277,16 +277,16 @@ public class GamePlayTests
 	{
 		BikeControl bike = Ride();
 		bike.transform.position = new Vector3(-6.5f, 96, 0);
-		List<o> cars = Enumerable.Range(1, 15).Select(i => GameObject.Find("Car" + i).GetComponent<o>()).ToList();
+		List<PooledObject> cars = Enumerable.Range(1, 15).Select(i => GameObject.Find("Car" + i).GetComponent<PooledObject>()).ToList();
 		var perSpawn = new List<int>();
-		var deployed = new HashSet<o>();
+		var deployed = new HashSet<PooledObject>();
 		for (int i = 0; i < 30 * 17; i++)
 		{
 			if (i == 30 * 9) Host.Hold(180, 720);
 			var before = cars.Where(c => c.readyToDeploy).ToList();
 			Host.Frame();
 			var now = before.Where(c => !c.readyToDeploy).ToList();
-			foreach (o car in now)
+			foreach (PooledObject car in now)
 			{
 				Assert.Contains(new[] { -3.25f, 0.75f, 4.75f }, x => System.Math.Abs(x - car.transform.position.x) < 0.6f);
 				Assert.InRange(car.transform.position.z - bike.transform.position.z, 140, 160);
@@ -296,7 +296,7 @@ public class GamePlayTests
 			if (i == 30 * 2)
 			{
 				GameObject boost = GameObject.Find("Boost"), rider = GameObject.Find("EnemyBiker2");
-				Assert.False(boost.GetComponent<o>().readyToDeploy);
+				Assert.False(boost.GetComponent<PooledObject>().readyToDeploy);
 				Assert.Equal(96.68f, boost.transform.position.y, 2);
 				Assert.Equal(bike.transform.position.z - 6, rider.transform.position.z, 0);
 			}

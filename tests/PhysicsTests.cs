@@ -69,7 +69,7 @@ public class PhysicsTests
 			car.GetComponent<BoxCollider>().center = new Vector3(0, 0.75f, 0);
 			Body(car, Vector3.zero).mass = 10;
 			car.AddComponent<AudioSource>();
-			car.AddComponent<o>().distance = 50;
+			car.AddComponent<PooledObject>().distance = 50;
 			Opponent_AI ai = car.AddComponent<Opponent_AI>();
 			ai.m_torq = 50;
 			ai.timer_AI = 1;

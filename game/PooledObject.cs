@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 [System.Serializable]
 //UnityScript: public class o extends MonoBehaviour
-public class o : MonoBehaviour
+public class PooledObject : MonoBehaviour
 {
     
     public GameObject player;
