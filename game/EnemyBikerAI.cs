@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 
 [System.Serializable]
-//UnityScript: public class EnemyBikerAI extends MonoBehaviour
 public class EnemyBikerAI : MonoBehaviour
 {
     public WheelCollider wheel_front;
@@ -74,7 +73,6 @@ public class EnemyBikerAI : MonoBehaviour
 	
 	public GameObject explode;
 
-    //UnityScript: function Start()
     public virtual void Start()
     {
         rg_dol_init_pos = rg_doll_rigid.transform.localPosition;
@@ -93,7 +91,6 @@ public class EnemyBikerAI : MonoBehaviour
         player_ = GameObject.FindWithTag("Player");
     }
     
-    //UnityScript: function Update ()
     public virtual void Update()
     {
         // A parked bike is skipped entirely until ResetObject clears readyToDeploy.
@@ -193,7 +190,6 @@ public class EnemyBikerAI : MonoBehaviour
         }
     }
     
-    //UnityScript: function speedControl()
     public virtual void speedControl()
     {
         // Speed matching is off for no_AI bikes; norm_speed then keeps its inspector value.
@@ -226,7 +222,6 @@ public class EnemyBikerAI : MonoBehaviour
         }
     }
     
-    //UnityScript: function RayHandle()
     public virtual void RayHandle()
     {
         RaycastHit hit_r;
@@ -299,7 +294,6 @@ public class EnemyBikerAI : MonoBehaviour
             left_ = false;       
     }
     
-    //UnityScript: function AI()
     private void AI()
     {
         // ai_decision_time is counted down here but nothing shown reads it.
@@ -437,7 +431,6 @@ public class EnemyBikerAI : MonoBehaviour
             ai_timer2 -= Time.deltaTime;
     }
     
-    //UnityScript: function LineChange()
     public virtual void LineChange()
     {
         // Moves at 8 units per second toward des_x, with y and z left as they are.
@@ -445,19 +438,16 @@ public class EnemyBikerAI : MonoBehaviour
         cur_x = transform.position.x;
     }
     
-    //UnityScript: function FixedUpdate()
     public virtual void FixedUpdate()
     {
         RayHandle();
     }
         
-    //UnityScript: function LateUpdate()
     public virtual void LateUpdate()
     {
         StraightLine();
     }
     
-    //UnityScript: function OnTriggerEnter (ob : Collider)
     public virtual void OnTriggerEnter(Collider ob)
     {
         if(this.gameObject.GetComponent<PooledObject>().readyToDeploy)
@@ -502,7 +492,6 @@ public class EnemyBikerAI : MonoBehaviour
         }
     }
     
-    //UnityScript: function ResetObject(pos : float)
     public virtual void ResetObject(float pos)
     {
         // Reuses a crashed or parked bike at lane x = pos, restoring ragdoll pose, physics and
@@ -546,7 +535,6 @@ public class EnemyBikerAI : MonoBehaviour
         }
     }
     
-    //UnityScript: function OnCollisionEnter(ob : Collision)
     public virtual void OnCollisionEnter(Collision ob)
     {
         if(this.gameObject.GetComponent<PooledObject>().readyToDeploy)
@@ -600,7 +588,6 @@ public class EnemyBikerAI : MonoBehaviour
 	        }
     }
     
-    //UnityScript: function GetHit()
     public virtual void GetHit()
     {
         game_over = true;
@@ -629,7 +616,6 @@ public class EnemyBikerAI : MonoBehaviour
         game_control.en_ = "null";
     }
     
-    //UnityScript: function OnTriggerStay (ob : Collider)
     public virtual void OnTriggerStay(Collider ob)
     {
         if (this.gameObject.GetComponent<PooledObject>().readyToDeploy)
@@ -658,7 +644,6 @@ public class EnemyBikerAI : MonoBehaviour
         }  
     }
     
-    //UnityScript: function StraightLine()
     public virtual void StraightLine()
     {
         // Zeros local yaw then world pitch and roll so the bike never tips or turns; this also
@@ -676,7 +661,6 @@ public class EnemyBikerAI : MonoBehaviour
         gameObject.transform.eulerAngles = angles;
     }
     
-    //UnityScript: function LineChangeleft()
     public virtual void LineChangeleft()
     {
         float r_ = Mathf.LerpAngle(gameObject.transform.localEulerAngles.y,-100,Time.deltaTime);
@@ -685,7 +669,6 @@ public class EnemyBikerAI : MonoBehaviour
         gameObject.transform.localEulerAngles = angles;
     }
     
-    //UnityScript: function LineChangeright()
     public virtual void LineChangeright()
     {
         float r_ = Mathf.LerpAngle(gameObject.transform.localEulerAngles.y,-80,Time.deltaTime);
@@ -694,7 +677,6 @@ public class EnemyBikerAI : MonoBehaviour
         gameObject.transform.localEulerAngles = angles;
     }
     
-    //UnityScript: function explodeSelf()
     public virtual IEnumerator explodeSelf()
     {
         // Heavier mass after a crash makes the wreck harder to push; dest_ then makes Update keep

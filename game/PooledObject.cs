@@ -5,7 +5,6 @@ using UnityEngine;
 /// readyToDeploy marks it as parked until a spawner clears it.
 /// </summary>
 [System.Serializable]
-//UnityScript: public class o extends MonoBehaviour
 public class PooledObject : MonoBehaviour
 {
     
@@ -14,14 +13,12 @@ public class PooledObject : MonoBehaviour
     public GameControl gameControl; 
     public bool readyToDeploy;
 
-    //UnityScript: function Start ()
     public virtual void Start ()
     {
 	gameControl = (GameControl)GameObject.FindWithTag("GameController").GetComponent("GameControl"); 
       	player = (GameObject)gameControl.bikes_[PlayerPrefs.GetInt("Bike_Num", 0)];
     }
     
-    //UnityScript: function Update ()
     public virtual void Update ()
     {
         if (player != null)
@@ -29,7 +26,6 @@ public class PooledObject : MonoBehaviour
                	DestroyPoint();
     }
     
-    //UnityScript: function DestroyPoint ()
     public virtual void DestroyPoint()
     {
 	// Guard so parking happens once; later frames behind the player do nothing until readyToDeploy
