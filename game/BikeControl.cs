@@ -225,13 +225,9 @@ public class BikeControl : MonoBehaviour
         lowPassValue = Input.acceleration;
         speed_ = norm_speed;
         // Gives the bike a small forward velocity along z before any torque is applied.
-        float x = 1.2f;
-        Vector3 vector = GetComponent<Rigidbody>().velocity;
-
-        float num;
-        vector.z = num = x;
-        Vector3 velocity;
-        GetComponent<Rigidbody>().velocity = velocity = vector;
+        Vector3 velocity = GetComponent<Rigidbody>().velocity;
+        velocity.z = 1.2f;
+        GetComponent<Rigidbody>().velocity = velocity;
         // A stored Sound value of 0 means sound is on; every audio call in this class checks for 0
         // before playing.
         if (PlayerPrefs.GetInt("Sound", 0) == 0)
@@ -251,7 +247,7 @@ public class BikeControl : MonoBehaviour
     /// </summary>
     public virtual System.Collections.IEnumerator helpPause()
     {
-        yield return new WaitForSeconds((float)8);
+        yield return new WaitForSeconds(8f);
         help_bool = true;
         GetComponent<AudioSource>().Pause();
         Time.timeScale = 0f;
@@ -281,7 +277,7 @@ public class BikeControl : MonoBehaviour
             yield return new WaitForSeconds(1.3f);
             GetComponent<AudioSource>().clip = eng_start;
             GetComponent<AudioSource>().Play();
-            yield return new WaitForSeconds((float)3);
+            yield return new WaitForSeconds(3f);
             GetComponent<AudioSource>().clip = eng_drive;
             GetComponent<AudioSource>().Play();
         }
@@ -303,52 +299,28 @@ public class BikeControl : MonoBehaviour
     /// </summary>
     public virtual void LateUpdate()
     {
-        int num = 0;
         Vector3 localEulerAngles = gameObject.transform.localEulerAngles;
-
-        float num2;
-        localEulerAngles.x = num2 = (float)num;
-        Vector3 vector;
-        gameObject.transform.localEulerAngles = vector = localEulerAngles;
-        int num3 = 0;
+        localEulerAngles.x = 0f;
+        gameObject.transform.localEulerAngles = localEulerAngles;
         Vector3 localEulerAngles2 = gameObject.transform.localEulerAngles;
-
-        float num4;
-        localEulerAngles2.y = num4 = (float)num3;
-        Vector3 vector2;
-        gameObject.transform.localEulerAngles = vector2 = localEulerAngles2;
-        int num5 = 0;
+        localEulerAngles2.y = 0f;
+        gameObject.transform.localEulerAngles = localEulerAngles2;
         Vector3 localEulerAngles3 = gameObject.transform.localEulerAngles;
-
-        float num6;
-        localEulerAngles3.z = num6 = (float)num5;
-        Vector3 localEulerAngles_;
-        gameObject.transform.localEulerAngles = localEulerAngles_ = localEulerAngles3;
+        localEulerAngles3.z = 0f;
+        gameObject.transform.localEulerAngles = localEulerAngles3;
     }
 
     public virtual void FixedUpdate()
     {
-        int num = 0;
         Vector3 localEulerAngles = gameObject.transform.localEulerAngles;
-
-        float num2;
-        localEulerAngles.x = num2 = (float)num;
-        Vector3 vector;
-        gameObject.transform.localEulerAngles = vector = localEulerAngles;
-        int num3 = 0;
+        localEulerAngles.x = 0f;
+        gameObject.transform.localEulerAngles = localEulerAngles;
         Vector3 localEulerAngles2 = gameObject.transform.localEulerAngles;
-
-        float num4;
-        localEulerAngles2.y = num4 = (float)num3;
-        Vector3 vector2;
-        gameObject.transform.localEulerAngles = vector2 = localEulerAngles2;
-        int num5 = 0;
+        localEulerAngles2.y = 0f;
+        gameObject.transform.localEulerAngles = localEulerAngles2;
         Vector3 localEulerAngles3 = gameObject.transform.localEulerAngles;
-
-        float num6;
-        localEulerAngles3.z = num6 = (float)num5;
-        Vector3 localEulerAngles_;
-        gameObject.transform.localEulerAngles = localEulerAngles_ = localEulerAngles3;
+        localEulerAngles3.z = 0f;
+        gameObject.transform.localEulerAngles = localEulerAngles3;
     }
 
     /// <summary>
@@ -357,7 +329,7 @@ public class BikeControl : MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        if (!(UnityEngine.Object)ads_)
+        if (!ads_)
             ads_ = GameObject.Find("Ads");
         if (PlayerPrefs.GetInt("mode") == 1 || PlayerPrefs.GetInt("mode") == 2)
             VrUpdate();
@@ -380,19 +352,19 @@ public class BikeControl : MonoBehaviour
         {
             // Distance shown in km is z / 200, so z = 3000 shows 15 km. The same figure is written
             // as the high score whenever it is larger than the stored value.
-            float num = gameObject.transform.position.z / 200f;
+            float distance_km = gameObject.transform.position.z / 200f;
             if (speed_cur < speed_)
             {
-                km_h.text = RuntimeServices.op_Addition(speed_cur.ToString("F0"), (string)" km/h");
-                km_.text = RuntimeServices.op_Addition(num.ToString("F0"), (string)" km");
+                km_h.text = RuntimeServices.op_Addition(speed_cur.ToString("F0"), " km/h");
+                km_.text = RuntimeServices.op_Addition(distance_km.ToString("F0"), " km");
             }
             else
             {
-                km_h.text = RuntimeServices.op_Addition(speed_.ToString("F0"), (string)" km/h");
-                km_.text = RuntimeServices.op_Addition(num.ToString("F0"), (string)" km");
+                km_h.text = RuntimeServices.op_Addition(speed_.ToString("F0"), " km/h");
+                km_.text = RuntimeServices.op_Addition(distance_km.ToString("F0"), " km");
             }
-            if (num > PlayerPrefs.GetFloat("HighScore", 0f))
-                PlayerPrefs.SetFloat("HighScore", num);
+            if (distance_km > PlayerPrefs.GetFloat("HighScore", 0f))
+                PlayerPrefs.SetFloat("HighScore", distance_km);
             StuntButoon();
             FireButoon();
             if (!GetComponent<AudioSource>().isPlaying && !game_over && !help_bool)
@@ -400,29 +372,27 @@ public class BikeControl : MonoBehaviour
             // Rigidbody speed is in m/s; multiplying by 3.6 gives km/h, so 10 m/s shows as 36
             // km/h.
             float magnitude = GetComponent<Rigidbody>().velocity.magnitude;
-            float num3 = 3.600000f;
-            float num_ = magnitude * (num3);
-            speed_cur = num_;
+            float speed_kmh = magnitude * 3.600000f;
+            speed_cur = speed_kmh;
             // Tilt is doubled for sensitivity, and anything over unit length is normalized, so
             // steering input stays within magnitude 1.
-            Vector3 vector = Input.acceleration * 2f;
+            Vector3 steering = Input.acceleration * 2f;
             if (Application.isEditor)
             {
-                string axisName = "Horizontal";
-                vector.x = Input.GetAxis(axisName);
+                steering.x = Input.GetAxis("Horizontal");
             }
-            if (!(vector.sqrMagnitude <= 1f))
-                vector.Normalize();
+            if (!(steering.sqrMagnitude <= 1f))
+                steering.Normalize();
             // Steering is scaled by speed. Below 120 km/h, x becomes x * speed / 140 * 1.5, so 70
             // km/h at full tilt gives 0.75. At 120 km/h and above the same formula is halved to
             // damp steering at high speed.
-            if (!(num_ >= 120f))
-                vector.x = vector.x * num_ / norm_speed * 1.5f;
+            if (!(speed_kmh >= 120f))
+                steering.x = steering.x * speed_kmh / norm_speed * 1.5f;
             else
-                vector.x = vector.x * 0.5f * (num_ / norm_speed) * 1.5f;
+                steering.x = steering.x * 0.5f * (speed_kmh / norm_speed) * 1.5f;
             // a.x holds the steering as a whole number in hundredths, used for the sideways step
             // below.
-            a.x = Mathf.Round(vector.x * 100f);
+            a.x = Mathf.Round(steering.x * 100f);
             if (!anim.GetBool("crash"))
             {
                 // Boost needs a held fire input, a completed start animation (start_) and some
@@ -432,12 +402,12 @@ public class BikeControl : MonoBehaviour
                     anim.SetInteger("special", 25);
                     anim_biker.SetInteger("special", 25);
                     speed_ = max_speed;
-                    float tilt = tilt_max * vector.x;
+                    float tilt = tilt_max * steering.x;
                     Vector3 eulerAngles = gameObject.transform.eulerAngles;
                     eulerAngles.z = tilt;
                     gameObject.transform.eulerAngles = eulerAngles;
                     wheel_back.brakeTorque = 0f;
-                    wheel_front.motorTorque = ((-(400.5f))) * m_torq;
+                    wheel_front.motorTorque = -400.5f * m_torq;
                     // The nitro flames, pitch change and camera pull-back wait until the animator
                     // has actually reached the Nitro state, so the effects match the animation.
                     if (!nos_[0].active)
@@ -463,11 +433,11 @@ public class BikeControl : MonoBehaviour
                 }
                 // While below the target speed_ the front wheel is driven; at or above it the
                 // wheels brake at 300 and the drive torque is removed.
-                if (!(num_ >= speed_) && start_)
+                if (!(speed_kmh >= speed_) && start_)
                 {
                     wheel_back.brakeTorque = 0f;
                     wheel_front.brakeTorque = 0f;
-                    wheel_front.motorTorque = ((-(1f))) * m_torq;
+                    wheel_front.motorTorque = -1f * m_torq;
                 }
                 else
                 {
@@ -568,19 +538,19 @@ public class BikeControl : MonoBehaviour
                     localEulerAngles.y = 0f;
                     gameObject.transform.localEulerAngles = localEulerAngles;
                     Vector3 localEulerAngles2 = biker_angle.transform.localEulerAngles;
-                    localEulerAngles2.z = tilt_max * vector.x * 1.3f;
+                    localEulerAngles2.z = tilt_max * steering.x * 1.3f;
                     biker_angle.transform.localEulerAngles = localEulerAngles2;
                     Vector3 localEulerAngles3 = biker_angle.transform.localEulerAngles;
-                    localEulerAngles3.y = 180f - look_max * -vector.x * 1.3f;
+                    localEulerAngles3.y = 180f - look_max * -steering.x * 1.3f;
                     biker_angle.transform.localEulerAngles = localEulerAngles3;
                     Vector3 localEulerAngles4 = biker_angle.transform.localEulerAngles;
                     localEulerAngles4.x = 0f;
                     biker_angle.transform.localEulerAngles = localEulerAngles4;
-                    anim.SetFloat("Turn", vector.x * 1.3f);
-                    anim_biker.SetFloat("Turn", vector.x * 1.3f);
+                    anim.SetFloat("Turn", steering.x * 1.3f);
+                    anim_biker.SetFloat("Turn", steering.x * 1.3f);
                     left_right = Mathf.Lerp(
                         left_right,
-                        a.x * (num_ / 2f),
+                        a.x * (speed_kmh / 2f),
                         Time.deltaTime * 1f
                     );
                     // In VR the lateral step uses a.x directly (hundredths divided by 5 per
@@ -699,8 +669,7 @@ public class BikeControl : MonoBehaviour
             }
             else
             {
-                string axisName = "Horizontal";
-                aNew.x = Input.GetAxis(axisName);
+                aNew.x = Input.GetAxis("Horizontal");
                 a.x = aNew.x;
             }
             if (!anim.GetBool("crash"))
@@ -900,7 +869,7 @@ public class BikeControl : MonoBehaviour
     public virtual void VROnGUI()
     {
         if (game_over)
-            if (((PlayerPrefs.GetInt("Sound", 0) == 0)))
+            if (PlayerPrefs.GetInt("Sound", 0) == 0)
                 nitros_.Stop();
     }
 
@@ -963,14 +932,14 @@ public class BikeControl : MonoBehaviour
     {
         if (game_over)
         {
-            if (((PlayerPrefs.GetInt("Sound", 0) == 0)))
+            if (PlayerPrefs.GetInt("Sound", 0) == 0)
                 nitros_.Stop();
         }
-        else if (!(((bool)game_control.pause_)) && !(((bool)game_control.gameOver)))
+        else if (!game_control.pause_ && !game_control.gameOver)
         {
             string text = RuntimeServices.op_Addition(
                 boost_amoutn.ToString("F0"),
-                (string)"%"
+                "%"
             );
             GUI.Button(touchZone, text, boost_btn);
             GUI.Button(StunttouchZone, string.Empty, stunt_btn);
@@ -985,7 +954,7 @@ public class BikeControl : MonoBehaviour
             if (
                 biker_.ammo_count > 0
                 && GUI.RepeatButton(
-                    new Rect(screenWidth, screenHeight, 138f, (float)136),
+                    new Rect(screenWidth, screenHeight, 138f, 136f),
                     string.Empty,
                     shoot_btn
                 )
@@ -1001,16 +970,14 @@ public class BikeControl : MonoBehaviour
             GUI.Label(
                 new Rect(Swidth / 2 - 184, Sheight - 100, 368f, 68f),
                 RuntimeServices.op_Addition(
-                    RuntimeServices.op_Addition((object)biker_.ammo_count, "/"),
-                    (object)12
+                    RuntimeServices.op_Addition(biker_.ammo_count, "/"),
+                    12
                 ),
                 ammo_style
             );
-            var ammoStyleScreenWidth = screenWidth - 138 - 20;
-            var ammoStyleScreenHeight = screenHeight - 50;
             if (
                 GUI.RepeatButton(
-                    new Rect(ammoStyleScreenWidth, ammoStyleScreenHeight, 138f, (float)136),
+                    new Rect(screenWidth - 138 - 20, screenHeight - 50, 138f, 136f),
                     string.Empty,
                     punch_btn
                 )
@@ -1020,11 +987,9 @@ public class BikeControl : MonoBehaviour
                 anim_biker.SetInteger("Hit", 1);
                 anim_biker.SetInteger("special", 5);
             }
-            var ammoStyleScreenWidth2 = screenWidth - 20;
-            var ammoStyleScreenHeight2 = screenHeight - 138 - 20;
             if (
                 GUI.RepeatButton(
-                    new Rect(ammoStyleScreenWidth2, ammoStyleScreenHeight2, 138f, (float)136),
+                    new Rect(screenWidth - 20, screenHeight - 138 - 20, 138f, 136f),
                     string.Empty,
                     kick_btn
                 )
@@ -1038,45 +1003,33 @@ public class BikeControl : MonoBehaviour
             // hit.
             if (help_bool && PlayerPrefs.GetInt("Help", 0) == 0)
             {
-                var screenWidth2 = Swidth - help_.width;
-                var screenHeight2 = (float)80;
-                var width = (float)help_.width;
-                var height = (float)help_.height;
                 GUI.DrawTexture(
-                    new Rect(screenWidth2, screenHeight2, width, height),
+                    new Rect(Swidth - help_.width, 80f, help_.width, help_.height),
                     help_
                 );
-                var screenWidth3 = (float)50;
-                var screenHeight3 = Sheight - help_1.height;
-                var width2 = (float)help_1.width;
-                var height2 = (float)help_1.height;
                 GUI.DrawTexture(
-                    new Rect(screenWidth3, screenHeight3, width2, height2),
+                    new Rect(50f, Sheight - help_1.height, help_1.width, help_1.height),
                     help_1
                 );
             }
-            float num3 = gameObject.transform.position.z / 200f;
+            float distance_km = gameObject.transform.position.z / 200f;
             string text2 = RuntimeServices.op_Addition(
                 RuntimeServices.op_Addition(
                     RuntimeServices.op_Addition(
                         speed_cur.ToString("F0"),
                         " km/h \n  "
                     ),
-                    num3.ToString("F0")
+                    distance_km.ToString("F0")
                 ),
                 " km"
             );
-            var screenWidth4 = Swidth / 2 + 40;
-            var screenHeight4 = Sheight - 240;
-            var width3 = (float)205;
-            var height3 = (float)42;
             GUI.Label(
-                new Rect(screenWidth4, screenHeight4, width3, height3),
+                new Rect(Swidth / 2 + 40, Sheight - 240, 205f, 42f),
                 text2,
                 meeter_
             );
-            if (num3 > PlayerPrefs.GetFloat("HighScore", 0f))
-                PlayerPrefs.SetFloat("HighScore", num3);
+            if (distance_km > PlayerPrefs.GetFloat("HighScore", 0f))
+                PlayerPrefs.SetFloat("HighScore", distance_km);
         }
     }
 
@@ -1086,15 +1039,13 @@ public class BikeControl : MonoBehaviour
     /// </summary>
     public static void AutoResize(int screenWidth, int screenHeight)
     {
-        float num = (float)Screen.width;
-        float num2 = (float)Screen.height;
-        Vector2 vector;
-        vector.x = num / UnityBuiltins.parseFloat(screenWidth);
-        vector.y = num2 / UnityBuiltins.parseFloat(screenHeight);
+        Vector2 resizeRatio;
+        resizeRatio.x = Screen.width / UnityBuiltins.parseFloat(screenWidth);
+        resizeRatio.y = Screen.height / UnityBuiltins.parseFloat(screenHeight);
         GUI.matrix = Matrix4x4.TRS(
             Vector3.zero,
             Quaternion.identity,
-            new Vector3(vector.x, vector.y, 1f)
+            new Vector3(resizeRatio.x, resizeRatio.y, 1f)
         );
     }
 
@@ -1127,8 +1078,8 @@ public class BikeControl : MonoBehaviour
         if (cash == 100)
         {
             cash_time = 2f;
-            int num = PlayerPrefs.GetInt("Cash", 0);
-            num += 100;
+            int total = PlayerPrefs.GetInt("Cash", 0);
+            total += 100;
             showcash_anim.SendMessage("PlayAnimation", 0);
             // The first 100 award also retires the help overlay for good by storing Help = 1.
             if (PlayerPrefs.GetInt("Help", 0) == 0)
@@ -1137,23 +1088,23 @@ public class BikeControl : MonoBehaviour
                 CancelInvoke("showhelp");
                 help_bool = false;
             }
-            PlayerPrefs.SetInt("Cash", num);
+            PlayerPrefs.SetInt("Cash", total);
         }
         if (cash == 10)
         {
             cash_time = 2f;
-            int num3 = PlayerPrefs.GetInt("Cash", 0);
-            num3 += 10;
+            int total = PlayerPrefs.GetInt("Cash", 0);
+            total += 10;
             showcash_anim10.SendMessage("PlayAnimation", 0);
-            PlayerPrefs.SetInt("Cash", num3);
+            PlayerPrefs.SetInt("Cash", total);
         }
         if (cash == 15)
         {
             cash_time = 2f;
-            int num5 = PlayerPrefs.GetInt("Cash", 0);
-            num5 += 15;
+            int total = PlayerPrefs.GetInt("Cash", 0);
+            total += 15;
             showcash_anim15.SendMessage("PlayAnimation", 0);
-            PlayerPrefs.SetInt("Cash", num5);
+            PlayerPrefs.SetInt("Cash", total);
         }
     }
 
@@ -1291,8 +1242,8 @@ public class BikeControl : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
         if (PlayerPrefs.GetInt("Sound", 0) == 0 && !game_control.gameOver)
             ohNo.Play();
-        yield return new WaitForSeconds((float)2);
-        yield return new WaitForSeconds((float)2);
+        yield return new WaitForSeconds(2f);
+        yield return new WaitForSeconds(2f);
         Time.timeScale = 1f;
         game_control.gameOver = true;
     }
@@ -1319,12 +1270,10 @@ public class BikeControl : MonoBehaviour
         {
             Touch touch = Input.GetTouch(i);
             bool flag = false;
-            Vector2 position;
-            position = default(Vector2);
-            position = touch.position;
+            Vector2 position = touch.position;
             // Touch positions have their origin at the bottom-left while the zones are in GUI
             // coordinates, so y is flipped before the Contains test.
-            position.y = (float)Screen.height - position.y;
+            position.y = Screen.height - position.y;
             if (touchZone.Contains(position))
                 flag = true;
             // A finger is only adopted when it is not already the tracked one, so holding a finger
@@ -1378,13 +1327,13 @@ public class BikeControl : MonoBehaviour
         // Both zones scale height and width by ratio.x only, so on a screen whose aspect differs
         // from 16:10 the buttons keep their shape but their vertical placement stops matching the
         // design. Example: on 1920x1080 ratio.x is 1.5, so the boost zone is 529.5 by 204 pixels.
-        ratio.x = (float)Screen.width / Swidth;
-        ratio.y = (float)Screen.height / Sheight;
+        ratio.x = Screen.width / Swidth;
+        ratio.y = Screen.height / Sheight;
         // Rect is in GUI coordinates (origin top-left), so y is measured down from the top: the
         // boost zone sits 10 pixels above the bottom edge.
         touchZone = new Rect(
             10f,
-            (float)Screen.height - 136f * ratio.x - 10f,
+            Screen.height - 136f * ratio.x - 10f,
             353f * ratio.x,
             136f * ratio.x
         );
@@ -1392,7 +1341,7 @@ public class BikeControl : MonoBehaviour
         // pixels higher, leaving a 10 pixel gap between them.
         StunttouchZone = new Rect(
             10f,
-            (float)Screen.height - 136f * ratio.x - 136f * ratio.x - 20f,
+            Screen.height - 136f * ratio.x - 136f * ratio.x - 20f,
             138f * ratio.x,
             136f * ratio.x
         );
@@ -1406,10 +1355,8 @@ public class BikeControl : MonoBehaviour
         {
             Touch touch = Input.GetTouch(i);
             bool flag = false;
-            Vector2 position;
-            position = default(Vector2);
-            position = touch.position;
-            position.y = (float)Screen.height - position.y;
+            Vector2 position = touch.position;
+            position.y = Screen.height - position.y;
             if (StunttouchZone.Contains(position))
                 flag = true;
             // Same tracking scheme as FireButoon, but with its own finger id so boost and stunt
