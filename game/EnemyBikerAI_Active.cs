@@ -138,7 +138,6 @@ public class EnemyBikerAI_Active : MonoBehaviour
 
 	public virtual void Update()
 	{
-		EnemyBikerAI_Active enemyBikerAI_Active = this;
 		// While the PooledObject component flags the object as waiting to be deployed, all movement, audio
 		// and AI are skipped.
 		if (base.gameObject.GetComponent<PooledObject>().readyToDeploy)
@@ -181,9 +180,8 @@ public class EnemyBikerAI_Active : MonoBehaviour
 				// fallen by 30 from -10.
 				z_pos -= Time.deltaTime * 15f;
 				z_des = Mathf.Lerp(z_des, z_pos, Time.deltaTime);
-				float num = player_.transform.position.z + z_des;
 				Vector3 position = base.gameObject.transform.position;
-				position.z = num;
+				position.z = player_.transform.position.z + z_des;
 				base.gameObject.transform.position = position;
 			}
 			else if (player_control.game_over)
@@ -198,13 +196,11 @@ public class EnemyBikerAI_Active : MonoBehaviour
 				// gradual while the rider keeps pace.
 				x_des = Mathf.Lerp(x_des, x_pos, Time.deltaTime);
 				z_des = Mathf.Lerp(z_des, z_pos, Time.deltaTime * 3f);
-				float num3 = player_.transform.position.z + z_des;
 				Vector3 position2 = base.gameObject.transform.position;
-				position2.z = num3;
+				position2.z = player_.transform.position.z + z_des;
 				base.gameObject.transform.position = position2;
-				float num5 = Mathf.Lerp(base.gameObject.transform.position.x, player_.transform.position.x + x_des, Time.deltaTime * 3f);
 				Vector3 position3 = base.gameObject.transform.position;
-				position3.x = num5;
+				position3.x = Mathf.Lerp(base.gameObject.transform.position.x, player_.transform.position.x + x_des, Time.deltaTime * 3f);
 				base.gameObject.transform.position = position3;
 				StraightLine();
 				speed_cur = player_.GetComponent<Rigidbody>().velocity.magnitude * 3.6f;
@@ -224,7 +220,7 @@ public class EnemyBikerAI_Active : MonoBehaviour
 				}
 				else
 				{
-					enemyBikerAI_Active.AI();
+					AI();
 				}
 			}
 		}
@@ -252,8 +248,8 @@ public class EnemyBikerAI_Active : MonoBehaviour
 		}
 		else if (!(base.gameObject.transform.position.z <= player_.transform.position.z + 2f))
 		{
-			float num = base.gameObject.transform.position.z - player_.transform.position.z;
-			norm_speed = player_control.norm_speed - Mathf.Clamp(num, 0f, player_control.norm_speed);
+			float dist_ = base.gameObject.transform.position.z - player_.transform.position.z;
+			norm_speed = player_control.norm_speed - Mathf.Clamp(dist_, 0f, player_control.norm_speed);
 			norm_speed = Mathf.Clamp(norm_speed, 80f, player_control.norm_speed);
 		}
 	}
@@ -365,15 +361,14 @@ public class EnemyBikerAI_Active : MonoBehaviour
 					// Produces 0 to 9 (or -1 in the rare case that value is exactly 0); above 5
 					// picks the left side at -1, otherwise the right side at +1. The rider then
 					// snaps there, 1 unit ahead.
-					int num = Mathf.CeilToInt(UnityEngine.Random.value * 10f);
-					num--;
-					if (num > 5)
+					int roll = Mathf.CeilToInt(UnityEngine.Random.value * 10f);
+					roll--;
+					if (roll > 5)
 					{
 						x_pos = -1f;
 						x_des = x_pos;
-						float num2 = player_.transform.position.x + x_des;
 						Vector3 position = base.gameObject.transform.position;
-						position.x = num2;
+						position.x = player_.transform.position.x + x_des;
 						base.gameObject.transform.position = position;
 						z_pos = 1f;
 					}
@@ -381,9 +376,8 @@ public class EnemyBikerAI_Active : MonoBehaviour
 					{
 						x_pos = 1f;
 						x_des = x_pos;
-						float num4 = player_.transform.position.x + x_des;
 						Vector3 position2 = base.gameObject.transform.position;
-						position2.x = num4;
+						position2.x = player_.transform.position.x + x_des;
 						base.gameObject.transform.position = position2;
 						z_pos = 1f;
 					}
@@ -399,20 +393,12 @@ public class EnemyBikerAI_Active : MonoBehaviour
 				// the left with animation 2.
 				if (!(base.gameObject.transform.position.x > player_.transform.position.x + 1.3f) && !(base.gameObject.transform.position.x <= player_.transform.position.x) && !(base.gameObject.transform.position.z <= player_.transform.position.z) && !(base.gameObject.transform.position.z >= player_.transform.position.z + 2f))
 				{
-					float x2 = player_.transform.position.x + 1f;
-					float y2 = base.gameObject.transform.position.y;
-					Vector3 position4 = player_.transform.position;
-					Vector3 vector4 = new Vector3(x2, y2, position4.z + 0.7f);
-					base.gameObject.transform.position = Vector3.MoveTowards(base.gameObject.transform.position, vector4, 3f * Time.deltaTime);
+					base.gameObject.transform.position = Vector3.MoveTowards(base.gameObject.transform.position, new Vector3(player_.transform.position.x + 1f, base.gameObject.transform.position.y, player_.transform.position.z + 0.7f), 3f * Time.deltaTime);
 					anim.SetInteger("Hit", 1);
 				}
 				if (!(base.gameObject.transform.position.x < player_.transform.position.x - 1.3f) && !(base.gameObject.transform.position.x >= player_.transform.position.x) && !(base.gameObject.transform.position.z <= player_.transform.position.z) && !(base.gameObject.transform.position.z >= player_.transform.position.z + 2f))
 				{
-					float x = player_.transform.position.x - 1f;
-					float y = base.gameObject.transform.position.y;
-					Vector3 position3 = player_.transform.position;
-					Vector3 vector3 = new Vector3(x, y, position3.z + 0.7f);
-					base.gameObject.transform.position = Vector3.MoveTowards(base.gameObject.transform.position, vector3, 3f * Time.deltaTime);
+					base.gameObject.transform.position = Vector3.MoveTowards(base.gameObject.transform.position, new Vector3(player_.transform.position.x - 1f, base.gameObject.transform.position.y, player_.transform.position.z + 0.7f), 3f * Time.deltaTime);
 					anim.SetInteger("Hit", 2);
 				}
 				return;
@@ -439,7 +425,7 @@ public class EnemyBikerAI_Active : MonoBehaviour
 
 	public virtual void LateUpdate()
 	{
-		if ((bool)player_ && (bool)player_control && !dest_)
+		if (player_ && player_control && !dest_)
 		{
 			StraightLine();
 		}
@@ -454,9 +440,8 @@ public class EnemyBikerAI_Active : MonoBehaviour
 	{
 		ai_decision_time = 3f;
 		Ai_ = true;
-		float num = pos;
 		Vector3 position = base.gameObject.transform.position;
-		position.x = num;
+		position.x = pos;
 		base.gameObject.transform.position = position;
 		cur_x = pos;
 		des_x = pos;
@@ -577,17 +562,14 @@ public class EnemyBikerAI_Active : MonoBehaviour
 	/// </summary>
 	public virtual void StraightLine()
 	{
-		float num = (0f - player_control.tilt_max) * player_control.aNew.x;
 		Vector3 localEulerAngles = base.transform.localEulerAngles;
-		localEulerAngles.z = num;
+		localEulerAngles.z = -player_control.tilt_max * player_control.aNew.x;
 		base.transform.localEulerAngles = localEulerAngles;
-		float num3 = (0f - player_control.look_max) * (0f - player_control.aNew.x);
 		Vector3 localEulerAngles2 = base.transform.localEulerAngles;
-		localEulerAngles2.y = num3;
+		localEulerAngles2.y = -player_control.look_max * -player_control.aNew.x;
 		base.transform.localEulerAngles = localEulerAngles2;
-		int num5 = 0;
 		Vector3 eulerAngles = base.gameObject.transform.eulerAngles;
-		eulerAngles.x = num5;
+		eulerAngles.x = 0f;
 		base.gameObject.transform.eulerAngles = eulerAngles;
 	}
 
