@@ -67,22 +67,21 @@ public class EnemySpawn : MonoBehaviour
 			return;
 		}
 		// Player speed in km/h from m/s, for example 20 m/s becomes 72.
-		float num = player.GetComponent<Rigidbody>().velocity.magnitude * 3.6f;
+		float speed_kmh = player.GetComponent<Rigidbody>().velocity.magnitude * 3.6f;
 		if (!game_control.gameOver)
 		{
 			if (start)
 			{
-				float num2 = player.transform.position.z + distance;
 				Vector3 position = base.gameObject.transform.position;
-				float num3 = (position.z = num2);
-				Vector3 vector = (base.gameObject.transform.position = position);
+				position.z = player.transform.position.z + distance;
+				base.gameObject.transform.position = position;
 			}
 			if (spawnTimer <= 0f)
 			{
 				sapwn_obj();
 				// Higher speed spawns more often: 2 seconds at rest, 1.5 at 100 km/h, and never
 				// below 0.7. For example, 300 km/h would give 0.5, which is clamped to 0.7.
-				spawnTimer = 2f - num / 200f;
+				spawnTimer = 2f - speed_kmh / 200f;
 				spawnTimer = Mathf.Clamp(spawnTimer, 0.7f, 4f);
 			}
 			else
@@ -121,11 +120,11 @@ public class EnemySpawn : MonoBehaviour
 			}
 			Vector3 position = base.transform.position;
 			// Maps Random.value onto a 0 to Length-1 index; a value of exactly 0 gives 0 too.
-			int num = Mathf.CeilToInt(Mathf.Clamp(UnityEngine.Random.value * (float)spawn_pos.Length, 1, spawn_pos.Length));
-			num--;
-			position.x = spawn_pos[num];
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(cars[index], position, Quaternion.identity);
-			gameObject.name = gameObject.name + string.Empty + count_;
+			int rndNr = Mathf.CeilToInt(Mathf.Clamp(UnityEngine.Random.value * spawn_pos.Length, 1, spawn_pos.Length));
+			rndNr--;
+			position.x = spawn_pos[rndNr];
+			GameObject car = (GameObject)UnityEngine.Object.Instantiate(cars[index], position, Quaternion.identity);
+			car.name = car.name + count_;
 			count_++;
 		}
 		StartCoroutine(InsEnemy());
@@ -134,21 +133,21 @@ public class EnemySpawn : MonoBehaviour
 	public virtual IEnumerator spawn_bos_nos()
 	{
 		Vector3 position = base.transform.position;
-		int num = Mathf.CeilToInt(Mathf.Clamp(UnityEngine.Random.value * (float)spawn_pos.Length, 1, spawn_pos.Length));
-		num--;
-		position.x = spawn_pos[num];
+		int rndNr = Mathf.CeilToInt(Mathf.Clamp(UnityEngine.Random.value * spawn_pos.Length, 1, spawn_pos.Length));
+		rndNr--;
+		position.x = spawn_pos[rndNr];
 		// The boost and nitro pickups (elements 0 and 1) spawn 3 seconds apart at a fixed height,
 		// with one pair every 10 seconds.
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(bost_nos[0], new Vector3(position.x, 96.68038f, position.z), Quaternion.identity);
-		gameObject.name = gameObject.name + string.Empty + count_;
+		GameObject boost = (GameObject)UnityEngine.Object.Instantiate(bost_nos[0], new Vector3(position.x, 96.68038f, position.z), Quaternion.identity);
+		boost.name = boost.name + count_;
 		count_++;
 		yield return new WaitForSeconds(3f);
 		position = base.transform.position;
-		int num2 = Mathf.CeilToInt(Mathf.Clamp(UnityEngine.Random.value * (float)spawn_pos.Length, 1, spawn_pos.Length));
-		num2--;
-		position.x = spawn_pos[num2];
-		GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(bost_nos[1], new Vector3(position.x, 96.68038f, position.z), Quaternion.identity);
-		gameObject2.name = gameObject2.name + string.Empty + count_;
+		int rndNr1 = Mathf.CeilToInt(Mathf.Clamp(UnityEngine.Random.value * spawn_pos.Length, 1, spawn_pos.Length));
+		rndNr1--;
+		position.x = spawn_pos[rndNr1];
+		GameObject boost1 = (GameObject)UnityEngine.Object.Instantiate(bost_nos[1], new Vector3(position.x, 96.68038f, position.z), Quaternion.identity);
+		boost1.name = boost1.name + count_;
 		count_++;
 	}
 
@@ -168,8 +167,8 @@ public class EnemySpawn : MonoBehaviour
 			{
 				index2 = 0;
 			}
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(enemyBikes[index2], pos_player, Quaternion.identity);
-			gameObject.name = gameObject.name + string.Empty + count_;
+			GameObject bike = (GameObject)UnityEngine.Object.Instantiate(enemyBikes[index2], pos_player, Quaternion.identity);
+			bike.name = bike.name + count_;
 			count_++;
 		}
 	}
