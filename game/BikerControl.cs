@@ -71,12 +71,9 @@ public class BikerControl : MonoBehaviour
 				
 				if (target_obj != null)
 				{
-					float p0 = target_obj.transform.position.x;
 					// Aims 1.2 units above the target's origin, so the hand points at the body
 					// rather than the ground.
-					float p1 = target_obj.transform.position.y + 1.2F;
-					Vector3 target = target_obj.transform.position;
-					Vector3 position = new Vector3(p0, p1, target.z);
+					Vector3 position = new Vector3(target_obj.transform.position.x, target_obj.transform.position.y + 1.2F, target_obj.transform.position.z);
 					target_rotation.transform.LookAt(position);
 					animator.SetIKPositionWeight(AvatarIKGoal.RightHand, 1);
 					animator.SetIKRotationWeight(AvatarIKGoal.RightHand, 1);
@@ -134,41 +131,33 @@ public class BikerControl : MonoBehaviour
 	/// </summary>
 	public virtual GameObject GetTarget()
 	{
-		GameObject[] gos = null;
-		gos = GameObject.FindGameObjectsWithTag("EnemyBike");
+		GameObject[] gos = GameObject.FindGameObjectsWithTag("EnemyBike");
 		if (gos.Length > 0)
 		{
-			int i = 0;
-			GameObject[] gameObjectArray = gos;
-			int length = gameObjectArray.Length;
-			for (; i < length; i++)
+			for (int i = 0; i < gos.Length; i++)
 			{
 				// "Not behind" means z greater than the rider's z minus 2, so targets up to 2
 				// units behind still count.
-				if (gameObjectArray[i].transform.position.z > this.gameObject.transform.position.z - 2)
+				if (gos[i].transform.position.z > this.gameObject.transform.position.z - 2)
 				{
-					return gameObjectArray[i];
+					return gos[i];
 				}
 			}
 		}
-		gos = null;
 		gos = GameObject.FindGameObjectsWithTag("Enemy");
 		GameObject closest = null;
 		float closestDist = Mathf.Infinity;
 		Vector3 position = this.transform.position;
-		int i1 = 0;
-		GameObject[] gameObjectArray1 = gos;
-		int length1 = gameObjectArray1.Length;
-		for (; i1 < length1; i1++)
+		for (int i = 0; i < gos.Length; i++)
 		{
-			Vector3 posDif = gameObjectArray1[i1].transform.position - position;
+			Vector3 posDif = gos[i].transform.position - position;
 			// Squared distance is enough to compare and skips a square root.
 			float currDist = posDif.sqrMagnitude;
 			if (currDist < closestDist)
 			{
-				if (gameObjectArray1[i1].transform.position.z > this.gameObject.transform.position.z - 2)
+				if (gos[i].transform.position.z > this.gameObject.transform.position.z - 2)
 				{
-					closest = gameObjectArray1[i1];
+					closest = gos[i];
 					closestDist = currDist;
 				}
 			}
@@ -218,15 +207,15 @@ public class BikerControl : MonoBehaviour
 			}
 			if (target_obj != null)
 			{
-				GameObject bullet_Obj = (GameObject) UnityEngine.Object.Instantiate(bullet, (bullet_point.transform.position), bullet_point.transform.rotation);
+				GameObject bullet_Obj = (GameObject) UnityEngine.Object.Instantiate(bullet, bullet_point.transform.position, bullet_point.transform.rotation);
 				// Detached so the bullet no longer follows any parent.
 				bullet_Obj.transform.parent = null;
 				// Without a target the bullet is spawned but gets no target to follow.
-				bullet_Obj.SendMessage("SelectTarget", (object)target_obj.transform);
+				bullet_Obj.SendMessage("SelectTarget", target_obj.transform);
 			}
 			else
 			{
-				GameObject bullet_Obj1 = (GameObject) UnityEngine.Object.Instantiate(bullet, (bullet_point.transform.position), bullet_point.transform.rotation);
+				GameObject bullet_Obj1 = (GameObject) UnityEngine.Object.Instantiate(bullet, bullet_point.transform.position, bullet_point.transform.rotation);
 				bullet_Obj1.transform.parent = null;
 			}
 		}
