@@ -92,8 +92,8 @@ public class BikeSelect : MonoBehaviour
 	public virtual void Start()
 	{
 		// Bikes 0 and 1 are marked unlocked on every start, so they never need buying.
-		PlayerPrefs.SetInt(RuntimeServices.op_Addition("BikeLock", (object)0), 1);
-		PlayerPrefs.SetInt(RuntimeServices.op_Addition("BikeLock", (object)1), 1);
+		PlayerPrefs.SetInt(RuntimeServices.op_Addition("BikeLock", 0), 1);
+		PlayerPrefs.SetInt(RuntimeServices.op_Addition("BikeLock", 1), 1);
 		// Slides the stored bike from wherever it sits to the display spot over 4 seconds.
 		iTween.MoveTo(biker_[PlayerPrefs.GetInt("Bike_Num", 0)], pos_, 4);
 		StartCoroutine_Auto(soundPlay());
@@ -122,7 +122,7 @@ public class BikeSelect : MonoBehaviour
 				ads.SendMessage("ShowBanner");
 				if (PlayerPrefs.GetInt("SendAnalytics", 0) == 0)
 				{
-					ads.SendMessage("LogScreen", (object)Application.loadedLevelName);
+					ads.SendMessage("LogScreen", Application.loadedLevelName);
 				}
 			}
 		}
@@ -144,7 +144,7 @@ public class BikeSelect : MonoBehaviour
 		{
 			if (PlayerPrefs.GetInt("SendAnalytics", 0) == 0)
 			{
-				ads.SendMessage("LogScreen", (object)"Back To Main");
+				ads.SendMessage("LogScreen", "Back To Main");
 			}
 			Application.LoadLevel(0);
 		}
@@ -164,11 +164,11 @@ public class BikeSelect : MonoBehaviour
 		{
 			if (PlayerPrefs.GetInt("mode", 0) == 0)
 			{
-				GUI.DrawTexture(new Rect((float)(Swidth / 2 - loading_.width / 2), (float)(Sheight - loading_.height - 20), (float)loading_.width, (float)loading_.height), loading_);
+				GUI.DrawTexture(new Rect(Swidth / 2 - loading_.width / 2, Sheight - loading_.height - 20, loading_.width, loading_.height), loading_);
 			}
 			else
 			{
-				GUI.DrawTexture(new Rect(0f, 0f, (float)Swidth, (float)Sheight), loading_Tex);
+				GUI.DrawTexture(new Rect(0f, 0f, Swidth, Sheight), loading_Tex);
 			}
 		}
 		else
@@ -181,21 +181,21 @@ public class BikeSelect : MonoBehaviour
 			
 			if (help_)
 			{
-				GUI.DrawTexture(new Rect(0f, 0f, (float)Swidth, (float)Sheight), bg_black);
+				GUI.DrawTexture(new Rect(0f, 0f, Swidth, Sheight), bg_black);
 				// h_ind indexes help_tex, and is kept in range by the Next and Back buttons below.
-				GUI.DrawTexture(new Rect(0f, 0f, (float)Swidth, (float)Sheight), help_tex[h_ind]);
+				GUI.DrawTexture(new Rect(0f, 0f, Swidth, Sheight), help_tex[h_ind]);
 				// Help 0 shows the unticked box; clicking stores 1 so help is skipped next time,
 				// and the ticked box toggles it back.
 				if (PlayerPrefs.GetInt("Help", 0) == 0)
 				{
-					if (GUI.Button(new Rect((float)(Swidth - 335), 0, 335f, 102f), string.Empty, dont_show))
+					if (GUI.Button(new Rect(Swidth - 335, 0, 335f, 102f), string.Empty, dont_show))
 					{
 						PlayerPrefs.SetInt("Help", 1);
 					}
 				}
 				else
 				{
-					if (GUI.Button(new Rect((float)(Swidth - 335), 0, 335f, 102f), string.Empty, dont_show_tick))
+					if (GUI.Button(new Rect(Swidth - 335, 0, 335f, 102f), string.Empty, dont_show_tick))
 					{
 						PlayerPrefs.SetInt("Help", 0);
 					}
@@ -204,14 +204,14 @@ public class BikeSelect : MonoBehaviour
 				// The last page swaps Next for Play, which starts loading.
 				if (h_ind < help_tex.Length - 1)
 				{
-					if (GUI.Button(new Rect((float)(Swidth - 210), (float)(Sheight - 90), 210f, 90f), string.Empty, next_btn))
+					if (GUI.Button(new Rect(Swidth - 210, Sheight - 90, 210f, 90f), string.Empty, next_btn))
 					{
 						h_ind++;
 					}
 				}
 				else
 				{
-					if (GUI.Button(new Rect((float)(Swidth - 210), (float)(Sheight - 90), 210f, 90f), string.Empty, play_))
+					if (GUI.Button(new Rect(Swidth - 210, Sheight - 90, 210f, 90f), string.Empty, play_))
 					{
 						help_play();
 					}
@@ -219,7 +219,7 @@ public class BikeSelect : MonoBehaviour
 				
 				if (h_ind > 0)
 				{
-					if (GUI.Button(new Rect(0f, (float)(Sheight - 90), 210f, 90f), string.Empty, back_))
+					if (GUI.Button(new Rect(0f, Sheight - 90, 210f, 90f), string.Empty, back_))
 					{
 						h_ind--;
 					}
@@ -229,20 +229,20 @@ public class BikeSelect : MonoBehaviour
 			{
 				if (help_gamepad)
 				{
-					GUI.DrawTexture(new Rect(0f, 0f, (float)Swidth, (float)Sheight), bg_black);
+					GUI.DrawTexture(new Rect(0f, 0f, Swidth, Sheight), bg_black);
 					// Shares h_ind with the normal help pages; only one help flag is set per play,
 					// so they never page together.
-					GUI.DrawTexture(new Rect(0f, 0f, (float)Swidth, (float)Sheight), help_tex_gamepad[h_ind]);
+					GUI.DrawTexture(new Rect(0f, 0f, Swidth, Sheight), help_tex_gamepad[h_ind]);
 					if (PlayerPrefs.GetInt("Help_gamepad", 0) == 0)
 					{
-						if (GUI.Button(new Rect((float)(Swidth - 335), 0, 335f, 102f), string.Empty, dont_show))
+						if (GUI.Button(new Rect(Swidth - 335, 0, 335f, 102f), string.Empty, dont_show))
 						{
 							PlayerPrefs.SetInt("Help_gamepad", 1);
 						}
 					}
 					else
 					{
-						if (GUI.Button(new Rect((float)(Swidth - 335), 0, 335f, 102f), string.Empty, dont_show_tick))
+						if (GUI.Button(new Rect(Swidth - 335, 0, 335f, 102f), string.Empty, dont_show_tick))
 						{
 							PlayerPrefs.SetInt("Help_gamepad", 0);
 						}
@@ -250,14 +250,14 @@ public class BikeSelect : MonoBehaviour
 					
 					if (h_ind < help_tex_gamepad.Length - 1)
 					{
-						if (GUI.Button(new Rect((float)(Swidth - 210), (float)(Sheight - 90), 210f, 90f), string.Empty, next_btn))
+						if (GUI.Button(new Rect(Swidth - 210, Sheight - 90, 210f, 90f), string.Empty, next_btn))
 						{
 							h_ind++;
 						}
 					}
 					else
 					{
-						if (GUI.Button(new Rect((float)(Swidth - 210), (float)(Sheight - 90), 210f, 90f), string.Empty, play_))
+						if (GUI.Button(new Rect(Swidth - 210, Sheight - 90, 210f, 90f), string.Empty, play_))
 						{
 							help_play();
 						}
@@ -265,7 +265,7 @@ public class BikeSelect : MonoBehaviour
 					
 					if (h_ind > 0)
 					{
-						if (GUI.Button(new Rect(0f, (float)(Sheight - 90), 210f, 90f), string.Empty, back_))
+						if (GUI.Button(new Rect(0f, Sheight - 90, 210f, 90f), string.Empty, back_))
 						{
 							h_ind--;
 						}
@@ -276,7 +276,7 @@ public class BikeSelect : MonoBehaviour
 					// Left arrow is hidden on bike 0 so Bike_Num never goes below zero.
 					if (PlayerPrefs.GetInt("Bike_Num", 0) != 0)
 					{
-						if (GUI.Button(new Rect(50f, (float)(Sheight / 2 - 76), 143f, 152f), string.Empty, left_))
+						if (GUI.Button(new Rect(50f, Sheight / 2 - 76, 143f, 152f), string.Empty, left_))
 						{
 							if (PlayerPrefs.GetInt("Sound", 0) == 0)
 							{
@@ -295,7 +295,7 @@ public class BikeSelect : MonoBehaviour
 					// Right arrow is hidden on the last bike so Bike_Num stays within biker_.
 					if (PlayerPrefs.GetInt("Bike_Num", 0) < biker_.Length - 1)
 					{
-						if (GUI.Button(new Rect((float)(Swidth - 143 - 50), (float)(Sheight / 2 - 76), 143f, 152f), string.Empty, right_))
+						if (GUI.Button(new Rect(Swidth - 143 - 50, Sheight / 2 - 76, 143f, 152f), string.Empty, right_))
 						{
 							if (PlayerPrefs.GetInt("Sound", 0) == 0)
 							{
@@ -311,19 +311,19 @@ public class BikeSelect : MonoBehaviour
 						}
 					}
 					
-					GUI.Label(new Rect((float)(Swidth - 223 - 10), 10f, 223f, 67f), RuntimeServices.op_Addition(string.Empty, PlayerPrefs.GetInt("Cash", 0).ToString()), cash_);
+					GUI.Label(new Rect(Swidth - 223 - 10, 10f, 223f, 67f), RuntimeServices.op_Addition(string.Empty, PlayerPrefs.GetInt("Cash", 0).ToString()), cash_);
 					// Key is "BikeLock" plus the bike number; 0 or missing means locked.
-					if (PlayerPrefs.GetInt(RuntimeServices.op_Addition("BikeLock", (object)PlayerPrefs.GetInt("Bike_Num", 0)), 0) == 0)
+					if (PlayerPrefs.GetInt(RuntimeServices.op_Addition("BikeLock", PlayerPrefs.GetInt("Bike_Num", 0)), 0) == 0)
 					{
-						GUI.DrawTexture(new Rect((float)(Swidth / 2 - title_locked[PlayerPrefs.GetInt("Bike_Num", 0)].width / 2), 200f, (float)title_locked[PlayerPrefs.GetInt("Bike_Num", 0)].width, (float)title_locked[PlayerPrefs.GetInt("Bike_Num", 0)].height), title_locked[PlayerPrefs.GetInt("Bike_Num", 0)]);
-						if (GUI.Button(new Rect((float)(Swidth - 208), (float)(Sheight - 97), 208f, 97f), string.Empty, buy_))
+						GUI.DrawTexture(new Rect(Swidth / 2 - title_locked[PlayerPrefs.GetInt("Bike_Num", 0)].width / 2, 200f, title_locked[PlayerPrefs.GetInt("Bike_Num", 0)].width, title_locked[PlayerPrefs.GetInt("Bike_Num", 0)].height), title_locked[PlayerPrefs.GetInt("Bike_Num", 0)]);
+						if (GUI.Button(new Rect(Swidth - 208, Sheight - 97, 208f, 97f), string.Empty, buy_))
 						{
 							if (PlayerPrefs.GetInt("Sound", 0) == 0)
 							{
 								GetComponent<AudioSource>().clip = purchase_sound;
 								GetComponent<AudioSource>().Play();
 							}
-							Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition((object)price_[PlayerPrefs.GetInt("Bike_Num", 0)], ":"), (object)PlayerPrefs.GetInt("Cash", 0)));
+							Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(price_[PlayerPrefs.GetInt("Bike_Num", 0)], ":"), PlayerPrefs.GetInt("Cash", 0)));
 							// Cash must exceed the price strictly; equal cash is refused with the
 							// buzz sound.
 							if (price_[PlayerPrefs.GetInt("Bike_Num", 0)] < PlayerPrefs.GetInt("Cash", 0))
@@ -336,7 +336,7 @@ public class BikeSelect : MonoBehaviour
 								// Cash is deducted before the lock flag is set, both in
 								// PlayerPrefs.
 								PlayerPrefs.SetInt("Cash", PlayerPrefs.GetInt("Cash", 0) - price_[PlayerPrefs.GetInt("Bike_Num", 0)]);
-								PlayerPrefs.SetInt(RuntimeServices.op_Addition("BikeLock", (object)PlayerPrefs.GetInt("Bike_Num", 0)), 1);
+								PlayerPrefs.SetInt(RuntimeServices.op_Addition("BikeLock", PlayerPrefs.GetInt("Bike_Num", 0)), 1);
 							}
 							else
 							{
@@ -348,24 +348,24 @@ public class BikeSelect : MonoBehaviour
 							}
 							if (PlayerPrefs.GetInt("SendAnalytics", 0) == 0)
 							{
-								ads.SendMessage("LogScreen", (object)"Buy");
+								ads.SendMessage("LogScreen", "Buy");
 							}
 						}
 					}
 					else
 					{
-						GUI.DrawTexture(new Rect((float)(Swidth / 2 - title_unlocked[PlayerPrefs.GetInt("Bike_Num", 0)].width / 2), 200f, (float)title_unlocked[PlayerPrefs.GetInt("Bike_Num", 0)].width, (float)title_unlocked[PlayerPrefs.GetInt("Bike_Num", 0)].height), title_unlocked[PlayerPrefs.GetInt("Bike_Num", 0)]);
-						if (GUI.Button(new Rect((float)(Swidth - 210), (float)(Sheight - 90), 210f, 90f), string.Empty, play_))
+						GUI.DrawTexture(new Rect(Swidth / 2 - title_unlocked[PlayerPrefs.GetInt("Bike_Num", 0)].width / 2, 200f, title_unlocked[PlayerPrefs.GetInt("Bike_Num", 0)].width, title_unlocked[PlayerPrefs.GetInt("Bike_Num", 0)].height), title_unlocked[PlayerPrefs.GetInt("Bike_Num", 0)]);
+						if (GUI.Button(new Rect(Swidth - 210, Sheight - 90, 210f, 90f), string.Empty, play_))
 						{
 							PlayMode();
 						}
 					}
 					
-					if (GUI.Button(new Rect(0f, (float)(Sheight - 90), 210f, 90f), string.Empty, back_))
+					if (GUI.Button(new Rect(0f, Sheight - 90, 210f, 90f), string.Empty, back_))
 					{
 						VRPanel.SetActive(true);
 					}
-					GUI.DrawTexture(new Rect((float)(Swidth / 2 - title_.width / 2), (float)(Sheight - title_.height), (float)title_.width, (float)title_.height), title_);
+					GUI.DrawTexture(new Rect(Swidth / 2 - title_.width / 2, Sheight - title_.height, title_.width, title_.height), title_);
 				}
 			}
 		}
@@ -403,7 +403,7 @@ public class BikeSelect : MonoBehaviour
 			
 			if (PlayerPrefs.GetInt("SendAnalytics", 0) == 0)
 			{
-				ads.SendMessage("LogScreen", (object)"Play Button");
+				ads.SendMessage("LogScreen", "Play Button");
 			}
 			// load_ switches OnGUI to the loading image so no buttons can be pressed again while
 			// waiting.
@@ -435,7 +435,7 @@ public class BikeSelect : MonoBehaviour
 				}
 				if (PlayerPrefs.GetInt("SendAnalytics", 0) == 0)
 				{
-					ads.SendMessage("LogScreen", (object)"Play Button");
+					ads.SendMessage("LogScreen", "Play Button");
 				}
 			}
 			else if (mode == 2)
@@ -461,7 +461,7 @@ public class BikeSelect : MonoBehaviour
 				}
 				if (PlayerPrefs.GetInt("SendAnalytics", 0) == 0)
 				{
-					ads.SendMessage("LogScreen", (object)"Play Button");
+					ads.SendMessage("LogScreen", "Play Button");
 				}
 			}
 		}
@@ -486,7 +486,7 @@ public class BikeSelect : MonoBehaviour
 		StartCoroutine_Auto(loadNext());
 		if (PlayerPrefs.GetInt("SendAnalytics", 0) == 0)
 		{
-			ads.SendMessage("LogScreen", (object)"Play Button");
+			ads.SendMessage("LogScreen", "Play Button");
 		}
 	}
 	
@@ -519,7 +519,7 @@ public class BikeSelect : MonoBehaviour
 	{
 		if (PlayerPrefs.GetInt("SendAnalytics", 0) == 0)
 		{
-			ads.SendMessage("LogScreen", (object)"Back To Main");
+			ads.SendMessage("LogScreen", "Back To Main");
 		}
 		StartCoroutine_Auto(loadPre());
 	}
