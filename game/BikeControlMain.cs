@@ -17,8 +17,7 @@ public class BikeControlMain : MonoBehaviour
 		// At 60 fps deltaTime is about 0.0167, so z grows by about 0.5 per frame.
 		float zPos = gameObject.transform.position.z + Time.deltaTime*30;
 		Vector3 position = gameObject.transform.position;
-		float p0 = zPos;
-		position.z = p0;
-		Vector3 position1 = gameObject.transform.position = position;
+		position.z = zPos;
+		gameObject.transform.position = position;
 	}
 }

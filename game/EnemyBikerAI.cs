@@ -225,25 +225,12 @@ public class EnemyBikerAI : MonoBehaviour
     public virtual void RayHandle()
     {
         RaycastHit hit_r;
-        hit_r = new RaycastHit();
-        
         RaycastHit hit_l;
-        hit_l = new RaycastHit();
-
         RaycastHit hit_rr;
-        hit_rr = new RaycastHit();
-
         RaycastHit hit_ll;
-        hit_ll = new RaycastHit();
-
         RaycastHit hit_uu;
-        hit_uu = new RaycastHit();
-
         RaycastHit hit_ur;
-        hit_ur = new RaycastHit();
-
         RaycastHit hit_ul;
-        hit_ul = new RaycastHit();
 		
 	    // Side rays at two z offsets (+1 and -1) detect neighbours within 4.5 units; names are
 	    // swapped, so dright_ is set by the leftward rays and dleft_ by the rightward ones.

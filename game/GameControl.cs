@@ -238,8 +238,8 @@ public class GameControl  : MonoBehaviour
 		GUI.DrawTexture(new Rect((Swidth / 2) - (gameover_bg.width / 2), (Sheight / 2) - (gameover_bg.height / 2), gameover_bg.width, gameover_bg.height), gameover_bg);
 		// Distance is the bike's z position divided by 200. For example, z = 3000 shows as "15
 		// km".
-		float disre_ = bikes_[UnityEngine.PlayerPrefs.GetInt("Bike_Num", 0)].transform.position.z / 200;
-		GUI.Label(new Rect(Swidth / 2, Sheight / 2, 300, 100), string.Empty + disre_.ToString("F0") + " km", textStyle);
+		float distance_km = bikes_[UnityEngine.PlayerPrefs.GetInt("Bike_Num", 0)].transform.position.z / 200;
+		GUI.Label(new Rect(Swidth / 2, Sheight / 2, 300, 100), string.Empty + distance_km.ToString("F0") + " km", textStyle);
 		GUI.Label(new Rect(Swidth / 2, Sheight / 2 - 45, 300, 100), string.Empty + UnityEngine.PlayerPrefs.GetFloat("HighScore", 0).ToString("F0") + " km", textStyle);
 		if (GUI.Button(new Rect(Swidth / 2 - 104 - 40, Sheight / 2 + 80, 104, 80), string.Empty, menu_btn))
 		{

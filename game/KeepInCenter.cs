@@ -12,8 +12,7 @@ public class KeepInCenter : MonoBehaviour
 	/// </summary>
 	public virtual void LateUpdate ()
 	{
-		float x = 0 ;
-		gameObject.transform.localPosition = new Vector3(x,gameObject.transform.localPosition.y,gameObject.transform.localPosition.z);
+		gameObject.transform.localPosition = new Vector3(0,gameObject.transform.localPosition.y,gameObject.transform.localPosition.z);
 	}
 
 }

@@ -31,6 +31,6 @@ public class MainMenuSpawn  : MonoBehaviour
 		{
 			index = 0;
 		}
-		GameObject car = (GameObject)Instantiate(cars[index], this.gameObject.transform.position, this.gameObject.transform.rotation);
+		Instantiate(cars[index], this.gameObject.transform.position, this.gameObject.transform.rotation);
 	}
 }

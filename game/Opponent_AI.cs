@@ -143,22 +143,22 @@ public class Opponent_AI  : MonoBehaviour
 	
 	public virtual void AI()
 	{
-		RaycastHit h_;
-		RaycastHit _;
+		RaycastHit hit_r;
+		RaycastHit hit_l;
 		// The casts start 1 unit above the car. When a cast hits nothing its distance stays 0, so
 		// that side counts as blocked.
-		Physics.Raycast(new Vector3(this.transform.position.x, this.transform.position.y + 1, this.transform.position.z), Vector3.left, out _, 100);
-		Physics.Raycast(new Vector3(this.transform.position.x, this.transform.position.y + 1, this.transform.position.z), Vector3.right, out h_, 100);
+		Physics.Raycast(new Vector3(this.transform.position.x, this.transform.position.y + 1, this.transform.position.z), Vector3.left, out hit_l, 100);
+		Physics.Raycast(new Vector3(this.transform.position.x, this.transform.position.y + 1, this.transform.position.z), Vector3.right, out hit_r, 100);
 		bool right_ = false;
 		bool left_ = false;
-		if (h_.distance <= 4.5f)
+		if (hit_r.distance <= 4.5f)
 		{
 		}
 		else
 		{
 			right_ = true;
 		}
-		if (_.distance <= 4.5f)
+		if (hit_l.distance <= 4.5f)
 		{
 		}
 		else

@@ -16,7 +16,7 @@ public class PooledObject : MonoBehaviour
     public virtual void Start ()
     {
 	gameControl = (GameControl)GameObject.FindWithTag("GameController").GetComponent("GameControl"); 
-      	player = (GameObject)gameControl.bikes_[PlayerPrefs.GetInt("Bike_Num", 0)];
+      	player = gameControl.bikes_[PlayerPrefs.GetInt("Bike_Num", 0)];
     }
     
     public virtual void Update ()

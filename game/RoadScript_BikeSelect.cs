@@ -23,14 +23,14 @@ public class RoadScript_BikeSelect : MonoBehaviour
 	{
 		if(road_[i].transform.position.x > 0.02f)
 		{
-			float zDistance = road_[0].transform.position.x - Time.deltaTime * speed ;
+			float newX = road_[0].transform.position.x - Time.deltaTime * speed ;
 			Vector3 temp = road_[0].transform.position ;
-			temp.x= zDistance ;
+			temp.x= newX ;
 			road_[0].transform.position = temp;
 			
-			float zDistance1 = road_[1].transform.position.x - Time.deltaTime * speed;
+			float newX1 = road_[1].transform.position.x - Time.deltaTime * speed;
 			Vector3 temp1= road_[1].transform.position;
-			temp1.x= zDistance1;
+			temp1.x= newX1;
 			road_[1].transform.position = temp1;
 			
 		}
@@ -40,9 +40,8 @@ public class RoadScript_BikeSelect : MonoBehaviour
 				i = 0;
 			else
 				i++;
-			int nextVal = 124 ;
 			Vector3 temp = road_[i].transform.position;
-			temp.x= nextVal ;
+			temp.x= 124 ;
 			road_[i].transform.position = temp;
 
 		}
