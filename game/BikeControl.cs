@@ -372,7 +372,7 @@ public class BikeControl : MonoBehaviour
             // Rigidbody speed is in m/s; multiplying by 3.6 gives km/h, so 10 m/s shows as 36
             // km/h.
             float magnitude = GetComponent<Rigidbody>().velocity.magnitude;
-            float speed_kmh = magnitude * 3.600000f;
+            float speed_kmh = magnitude * 3.6f;
             speed_cur = speed_kmh;
             // Tilt is doubled for sensitivity, and anything over unit length is normalized, so
             // steering input stays within magnitude 1.
@@ -418,9 +418,9 @@ public class BikeControl : MonoBehaviour
                             nos_[1].active = true;
                             // The nitro sound plays only on the frame pitch first changes to 1.6,
                             // which keeps it from restarting every frame.
-                            if (GetComponent<AudioSource>().pitch != 1.600000f && PlayerPrefs.GetInt("Sound", 0) == 0)
+                            if (GetComponent<AudioSource>().pitch != 1.6f && PlayerPrefs.GetInt("Sound", 0) == 0)
                                 nitros_.Play();
-                            GetComponent<AudioSource>().pitch = 1.600000f;
+                            GetComponent<AudioSource>().pitch = 1.6f;
                             maincam.distance_set = 5f;
                         }
                     }
@@ -659,7 +659,7 @@ public class BikeControl : MonoBehaviour
             if (!GetComponent<AudioSource>().isPlaying && !game_over && !help_bool)
                 GetComponent<AudioSource>().Play();
             float magnitude = gameObject.transform.GetComponent<Rigidbody>().velocity.magnitude;
-            speed_cur = magnitude * 3.600000f;
+            speed_cur = magnitude * 3.6f;
             // On devices the tilt comes from the smoothed accelerometer, doubled. In the editor
             // the Horizontal axis is used directly.
             if (!Application.isEditor)
@@ -691,11 +691,11 @@ public class BikeControl : MonoBehaviour
                             nos_[0].active = true;
                             nos_[1].active = true;
                             if (
-                                GetComponent<AudioSource>().pitch != 1.600000f
+                                GetComponent<AudioSource>().pitch != 1.6f
                                 && PlayerPrefs.GetInt("Sound", 0) == 0
                             )
                                 nitros_.Play();
-                            GetComponent<AudioSource>().pitch = 1.600000f;
+                            GetComponent<AudioSource>().pitch = 1.6f;
                             maincam.distance_set = 4.7f;
                         }
                     }
@@ -724,20 +724,20 @@ public class BikeControl : MonoBehaviour
                         GetComponent<Rigidbody>().velocity = new Vector3(
                             0f,
                             0f,
-                            new_speed / 3.600000f
+                            new_speed / 3.6f
                         );
                     else
                         GetComponent<Rigidbody>().velocity = new Vector3(
                             0f,
                             0f,
-                            new_speed / 3.600000f
+                            new_speed / 3.6f
                         );
                 }
                 else if (start_)
                 {
                     GetComponent<Rigidbody>().velocity = GetComponent<Rigidbody>().velocity.normalized
                         * new_speed
-                        / 3.600000f;
+                        / 3.6f;
                     wheel_front.motorTorque = 0f;
                 }
                 if (anim.GetCurrentAnimatorStateInfo(0).IsName("Base Layer.drivestart"))
