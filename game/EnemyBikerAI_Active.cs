@@ -138,8 +138,8 @@ public class EnemyBikerAI_Active : MonoBehaviour
 
 	public virtual void Update()
 	{
-		// While the PooledObject component flags the object as waiting to be deployed, all movement, audio
-		// and AI are skipped.
+		// While the PooledObject component flags the object as waiting to be deployed, all movement,
+		// audio and AI are skipped.
 		if (base.gameObject.GetComponent<PooledObject>().readyToDeploy)
 		{
 			return;
